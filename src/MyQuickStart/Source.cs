@@ -434,3 +434,24 @@ namespace ReadWriteIni
         private static readonly byte[] ArrIv = { 0x10, 0x32, 0x54, 0x76, 0x98, 0xBA, 0xDC, 0xFE };
     }
 }
+
+namespace AeroRainbow
+{
+    public class DLL
+    {
+        [DllImport("user32.dll")]
+        public static extern int SendMessage(IntPtr hWnd, int msg, int wParam, int lParam);
+    }
+
+    public class DWM
+    {
+        [DllImport("dwmapi.dll", EntryPoint = "DwmIsCompositionEnabled")]
+        private static extern int IsCompositionEnabled(out bool enabled);
+
+        public static bool DwmIsCompositionEnabled()
+        {
+            bool enabled;
+            return IsCompositionEnabled(out enabled) == 0 && enabled;
+        }
+    }
+}

@@ -31,83 +31,6 @@ namespace MyQuickStart.Frm
         /// </summary>
         bool AllAppMenu;
 
-        #region 获取文件图标
-
-        //API定义
-        [DllImport("Shell32.dll")]
-        public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, Int32 cbfileInfo, uint uFlags);
-
-        //获取文件信息
-        public struct SHFILEINFO
-        {
-            public IntPtr hIcon;
-            public int iIcon;
-            public int dwAttributes;
-            public string szDisplayName;
-            public string szTypeName;
-        };
-
-        public static uint SHGFI_ICON = 0x100;// get icon
-        public static uint SHGFI_DISPLAYNAME = 0x200;// get display name
-        public static uint SHGFI_TYPENAME = 0x400;// get type name
-        public static uint SHGFI_ATTRIBUTES = 0x800;// get attributes
-        public static uint SHGFI_ICONLOCATION = 0x1000;// get icon location
-        public static uint SHGFI_EXETYPE = 0x2000;// return exe type
-        public static uint SHGFI_SYSICONINDEX = 0x4000;// get system icon index
-        public static uint SHGFI_LINKOVERLAY = 0x8000;// put a link overlay on icon
-        public static uint SHGFI_SELECTED = 0x10000;// show icon in selected state
-        public static uint SHGFI_LARGEICON = 0x0;// get large icon
-        public static uint SHGFI_SMALLICON = 0x1;// get small icon
-        public static uint SHGFI_OPENICON = 0x2;// get open icon
-        public static uint SHGFI_SHELLICONSIZE = 0x4;// get shell size icon
-        public static uint SHGFI_PIDL = 0x8;// pszPath is a pidl
-        public static uint SHGFI_USEFILEATTRIBUTES = 0x10;// use passed dwFileAttribute
-        public static uint FILE_ATTRIBUTE_NORMAL = 0x80;
-
-
-        //加载系统图标到ImageList
-        [DllImport("User32.DLL")]
-        public static extern int SendMessage(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
-
-        public static uint LVM_FIRST = 0x1000;
-        public static uint LVM_SETIMAGELIST = (LVM_FIRST + 3);
-
-        public static uint LVSIL_NORMAL = 0;
-        public static uint LVSIL_SMALL = 1;
-
-        /// <summary>
-        /// Attaches the shell's system image list to the ListView through LVM_SETIMAGELIST, so item
-        /// ImageIndex values can be system icon indices rather than images copied into an
-        /// ImageList.
-        /// </summary>
-        public void ListViewSysImages(System.Windows.Forms.ListView AListView)
-        {
-            SHFILEINFO sfi = new SHFILEINFO();
-
-            //使用大图标
-            IntPtr h = SHGetFileInfo("", 0, ref sfi, Marshal.SizeOf(sfi), SHGFI_SHELLICONSIZE | SHGFI_SYSICONINDEX | SHGFI_LARGEICON);
-            SendMessage(AListView.Handle, LVM_SETIMAGELIST, (IntPtr)LVSIL_NORMAL, h);
-
-
-            //使用小图标
-            h = SHGetFileInfo("", 0, ref sfi, Marshal.SizeOf(sfi), SHGFI_SHELLICONSIZE | SHGFI_SYSICONINDEX | SHGFI_LARGEICON);
-            SendMessage(AListView.Handle, LVM_SETIMAGELIST, (IntPtr)LVSIL_SMALL, h);
-        }
-
-
-        //得到文件图标
-        public int FileIconIndex(string AFileName)
-        {
-            SHFILEINFO sfi = new SHFILEINFO();
-
-            SHGetFileInfo(AFileName, 0, ref sfi, Marshal.SizeOf(sfi), SHGFI_SYSICONINDEX);
-
-            int iIcon = sfi.iIcon;
-            return iIcon;
-        }
-        #endregion
-
-
         /// <summary>
         /// Restores the view mode saved in the ini file. An unknown or missing value falls back to
         /// Details. Setting the radio button's Checked also fires its CheckedChanged handler, which
@@ -166,7 +89,7 @@ namespace MyQuickStart.Frm
             column2 = new DataColumn("FilePath");
             table.Columns.Add(column2);
             //设置系统图标列表
-            ListViewSysImages(lvwAllApp);
+            iFileHelper.ListViewSysImages(lvwAllApp);
             // The keys are copied before sorting because a Hashtable has no order of its own.
             var AKeys = new ArrayList(AppShellLink.Keys);
             AKeys.Sort();
@@ -198,7 +121,7 @@ namespace MyQuickStart.Frm
                             // it is true, the path shown and stored comes from the resolved
                             // shortcut (ss.Path); otherwise the raw hashtable value is used as the
                             // path.
-                            RenveRel.Samples.ShellLink.ShellShortcut ss = Class.Share.IsLinkToPath(value, out IsDirectory);
+                            MSjogren.Samples.ShellLink.ShellShortcut ss = Class.Share.IsLinkToPath(value, out IsDirectory);
                             if (IsDirectory == true)
                             {
                                 //创建ListViewItem变量，使用数据表的构造行函数构造该变量所携带的信息
@@ -430,7 +353,7 @@ namespace MyQuickStart.Frm
             {
                 // Attaches the system image list to the filter view before adding items, so the
                 // ImageIndex values from FileIconIndex point into the same list.
-                ListViewSysImages(lvwFilter);
+                iFileHelper.ListViewSysImages(lvwFilter);
                 lvwFilter.Items.Clear();
 
                 string filterKey = EscapeFilterValue(key);
@@ -449,7 +372,7 @@ namespace MyQuickStart.Frm
                     string path = tempView[i]["FilePath"].ToString();
                     ListViewItem item = new ListViewItem();
                     item.Text = name;
-                    item.ImageIndex = FileIconIndex(path);
+                    item.ImageIndex = iFileHelper.FileIconIndex(path);
                     item.ToolTipText = name;
                     item.SubItems.Add(path);
                     lvwFilter.Items.Add(item);

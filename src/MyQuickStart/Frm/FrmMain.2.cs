@@ -63,7 +63,7 @@ namespace MyQuickStart.Frm
                 {
                     this.Bit2.Dispose();
                 }
-                this.Bit = new Bitmap(str3);
+                this.Bit = new Bitmap(new MemoryStream(File.ReadAllBytes(str3)));
                 // Bit2 is the panel-sized image kept on the form; Bit is only the source and is
                 // disposed once Bit2 has been filled from it.
                 this.Bit2 = new Bitmap(this.Bit, this.BackgrandWidth, this.BackgrandHeight);
@@ -135,7 +135,7 @@ namespace MyQuickStart.Frm
                     }
                     else
                     {
-                        this.Bit = new Bitmap(str3);
+                        this.Bit = new Bitmap(new MemoryStream(File.ReadAllBytes(str3)));
                         this.Bit2 = new Bitmap(this.Bit, this.BackgrandWidth, this.BackgrandHeight);
                         mode.Image_FillRect(this.Bit, this.Bit2, this.Mode);
                     }
@@ -724,6 +724,7 @@ namespace MyQuickStart.Frm
                 {
                     this._newth = new Thread(new ThreadStart(this.StartMenuItem));
                     this._newth.Start();
+                    new Thread(this.AppTimerInitialzie).Start();
                 }
                 else
                 {
@@ -747,9 +748,9 @@ namespace MyQuickStart.Frm
         {
             string str3 = Environment.ExpandEnvironmentVariables(@"%Appdata%\Microsoft\Internet Explorer\Quick Launch");
             StringBuilder lpszPath = new StringBuilder(260);
-            SHGetFolderPath(nint.Zero, 0x16, nint.Zero, 0, lpszPath);
+            SHGetFolderPath(IntPtr.Zero, 0x16, IntPtr.Zero, 0, lpszPath);
             StringBuilder builder2 = new StringBuilder(260);
-            SHGetFolderPath(nint.Zero, 11, nint.Zero, 0, builder2);
+            SHGetFolderPath(IntPtr.Zero, 11, IntPtr.Zero, 0, builder2);
             // Both shared tables are cleared before the walk, so shortcuts that were removed do
             // not linger.
             Class.Share.AppShellLink.Clear();

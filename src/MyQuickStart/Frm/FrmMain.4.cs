@@ -312,8 +312,8 @@ namespace MyQuickStart.Frm
                 // the list.
                 if (!ReadHistory(hisTwo))
                 {
-                    string str = Share.WriteData.ReadString("Data", "History", "");
-                    Share.WriteData.WriteString("Data", "History", str + hisTwo + "|");
+                    string str = Share.WriteData.ReadString("Data", "History", "", 50000, true);
+                    Share.WriteData.WriteString("Data", "History", str + hisTwo + "|", true);
                     string exeName = String.Format("{0}={1}", pathName, history);
                     cbo.Items.Add(exeName);
                     cbo.AutoCompleteCustomSource.Add(exeName);
@@ -331,8 +331,8 @@ namespace MyQuickStart.Frm
                 string hisTwo = String.Format("{0}^{1}", cbo.Text, history);
                 if (!ReadHistory(hisTwo))
                 {
-                    string str = Share.WriteData.ReadString("Data", "History", "");
-                    Share.WriteData.WriteString("Data", "History", str + hisTwo + "|");
+                    string str = Share.WriteData.ReadString("Data", "History", "", 50000, true);
+                    Share.WriteData.WriteString("Data", "History", str + hisTwo + "|", true);
                     cbo.Items.Add(cbo.Text);
                     cbo.AutoCompleteCustomSource.Add(cbo.Text);
                     Share.AppHistory[cbo.Text] = history;
@@ -348,7 +348,7 @@ namespace MyQuickStart.Frm
         private bool ReadHistory(string str)
         {
             ArrayList historys = new ArrayList();
-            string str1 = Share.WriteData.ReadString("Data", "History", "");
+            string str1 = Share.WriteData.ReadString("Data", "History", "", 50000, true);
             char[] separator = { '|' };
             string[] str2 = str1.Split(separator, StringSplitOptions.RemoveEmptyEntries);
             foreach (var item in str2)
@@ -432,9 +432,9 @@ namespace MyQuickStart.Frm
                     listViewItem.SubItems.Add(pathstr);
                     lvwQuickStart.Items.Add(listViewItem);
 
-                    string dataStr = Share.WriteData.ReadString("Data", "QuickStart", "");
+                    string dataStr = Share.WriteData.ReadString("Data", "QuickStart", "", 50000, true);
                     string quickStartData = string.Concat(dataStr, QuickStartpath, "^", realsPath, "^", pathstr, "|");
-                    Share.WriteData.WriteString("Data", "QuickStart", quickStartData);
+                    Share.WriteData.WriteString("Data", "QuickStart", quickStartData, true);
                     BoDeactivate = true;
                 }
                 else
@@ -451,9 +451,9 @@ namespace MyQuickStart.Frm
                     listViewItem.SubItems.Add(appPath);
                     lvwQuickStart.Items.Add(listViewItem);
 
-                    string dataStr = Share.WriteData.ReadString("Data", "QuickStart", "");
+                    string dataStr = Share.WriteData.ReadString("Data", "QuickStart", "", 50000, true);
                     string quickStartData = string.Concat(dataStr, QuickStartpath, "^", realsPath, "^", appPath, "|");
-                    Share.WriteData.WriteString("Data", "QuickStart", quickStartData);
+                    Share.WriteData.WriteString("Data", "QuickStart", quickStartData, true);
                     BoDeactivate = true;
                 }
 
@@ -519,9 +519,9 @@ namespace MyQuickStart.Frm
                     listViewItem.SubItems.Add(pathstr);
                     lvwQuickStart.Items.Add(listViewItem);
 
-                    string dataStr = Share.WriteData.ReadString("Data", "QuickStart", "");
+                    string dataStr = Share.WriteData.ReadString("Data", "QuickStart", "", 50000, true);
                     string quickStartData = string.Concat(dataStr, strFileName, "^", realsPath, "^", pathstr, "|");
-                    Share.WriteData.WriteString("Data", "QuickStart", quickStartData);
+                    Share.WriteData.WriteString("Data", "QuickStart", quickStartData, true);
                     BoDeactivate = true;
                 }
                 else
@@ -533,9 +533,9 @@ namespace MyQuickStart.Frm
                     listViewItem.SubItems.Add(appPath);
                     lvwQuickStart.Items.Add(listViewItem);
 
-                    string dataStr = Share.WriteData.ReadString("Data", "QuickStart", "");
+                    string dataStr = Share.WriteData.ReadString("Data", "QuickStart", "", 50000, true);
                     string quickStartData = string.Concat(dataStr, strFileName, "^", realsPath, "^", appPath, "|");
-                    Share.WriteData.WriteString("Data", "QuickStart", quickStartData);
+                    Share.WriteData.WriteString("Data", "QuickStart", quickStartData, true);
                     BoDeactivate = true;
                 }
             }
@@ -570,7 +570,7 @@ namespace MyQuickStart.Frm
         /// </summary>
         private void ReadQuickStartData()
         {
-            string str = Share.WriteData.ReadString("Data", "QuickStart", "");
+            string str = Share.WriteData.ReadString("Data", "QuickStart", "", 50000, true);
             // An empty QuickStart setting is treated as first run. A default list is built and
             // written before the normal load below.
             if (str == string.Empty)
@@ -624,12 +624,12 @@ namespace MyQuickStart.Frm
                     }
                 }
                 // The four system tools are placed ahead of the collected defaults.
-                Share.WriteData.WriteString("Data", "QuickStart", String.Concat("记事本^%SystemRoot%\\system32\\notepad.exe|计算器^%SystemRoot%\\system32\\calc.exe|画图^%SystemRoot%\\system32\\mspaint.exe|截图工具^%windir%\\system32\\SnippingTool.exe|", defaultStr));
+                Share.WriteData.WriteString("Data", "QuickStart", String.Concat("记事本^%SystemRoot%\\system32\\notepad.exe|计算器^%SystemRoot%\\system32\\calc.exe|画图^%SystemRoot%\\system32\\mspaint.exe|截图工具^%windir%\\system32\\SnippingTool.exe|", defaultStr), true);
             }
 
             IFileHelperGetIco.IFileHelper helperIcon = new IFileHelperGetIco.IFileHelper();
             helperIcon.ListViewSysImages(lvwQuickStart);
-            string QuickStartStr = Share.WriteData.ReadString("Data", "QuickStart", "");
+            string QuickStartStr = Share.WriteData.ReadString("Data", "QuickStart", "", 50000, true);
             char[] ch = { '|' };
             char[] chTwo = { '^' };
             // The split keeps empty pieces. The trailing piece after the last '|' gives zero

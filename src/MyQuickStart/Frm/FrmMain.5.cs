@@ -8,8 +8,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using ColorBar;
-using General;
-using ManagedWinapi.Hooks;
 using MSjogren.Samples.ShellLink;
 using MyQuickStart;
 using MyQuickStart.Class;
@@ -73,8 +71,7 @@ namespace MyQuickStart.Frm
             if (result == DialogResult.Yes)
             {
                 lvwQuickStart.Items.Clear();
-                // An empty record string clears the saved list. This call passes true as the last
-                // argument, while the reload menu below leaves it out.
+                // An empty record string clears the saved list.
                 WriteData.WriteString("Data", "QuickStart", "", true);
             }
             BoDeactivate = true;
@@ -95,7 +92,7 @@ namespace MyQuickStart.Frm
                 lvwQuickStart.Items.Clear();
 
                 //清空ini记录
-                WriteData.WriteString("Data", "QuickStart", "");
+                WriteData.WriteString("Data", "QuickStart", "", true);
 
                 //重新加载系统程序列表
                 ReadQuickStartData();

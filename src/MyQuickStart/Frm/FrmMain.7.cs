@@ -13,8 +13,6 @@ using Microsoft.Win32;
 using MyQuickStart.Class;
 using ColorBar;
 using Common;
-using Snapper;
-using XinBS;
 using WeatherComHelper;
 
 namespace MyQuickStart.Frm
@@ -151,8 +149,8 @@ namespace MyQuickStart.Frm
             {
                 // When _isMyComputer is false, the stored History and QuickStart lists are emptied
                 // and autorun is turned off before SearchApp runs.
-                Share.WriteData.WriteString("Data", "History", "");
-                Share.WriteData.WriteString("Data", "QuickStart", "");
+                Share.WriteData.WriteString("Data", "History", "", true);
+                Share.WriteData.WriteString("Data", "QuickStart", "", true);
                 Share.WIniFiles.WriteString("QuickStartSet", "AutoRun", "False");
 
                 SearchApp();

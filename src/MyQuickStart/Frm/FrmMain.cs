@@ -15,9 +15,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using CoreAudioApi;
 using CrystalGlassButton;
-using LogHelper;
 using MyQuickStart.Class;
-using MyQuickStart.Class.Share;
+using static MyQuickStart.Class.Share;
 using MyQuickStart.Frm;
 using MSjogren.Samples.ShellLink;
 using MyQuickStart.Properties;
@@ -385,6 +384,7 @@ namespace MyQuickStart.Frm
             }
 
             StartGetApp();
+            Com();
 
             #region 升级更新
 
@@ -695,8 +695,6 @@ namespace MyQuickStart.Frm
         private string tips = "";
 
         private Point pOld;
-
-        private bool lvwItemDra;
 
         private readonly RunCmd.Cmd cmd = new RunCmd.Cmd();
 

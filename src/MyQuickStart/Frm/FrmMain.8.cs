@@ -1,0 +1,179 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using MyQuickStart.Class;
+
+namespace MyQuickStart.Frm
+{
+    public partial class FrmMain : Form
+    {
+        /// <summary>Behind UseSuperrun.</summary>
+        private static bool ca;
+
+        /// <summary>The update popup, created once.</summary>
+        private Share.CrossDelegate cf;
+
+        /// <summary>Whether the last weather fetch succeeded.</summary>
+        private bool isPing;
+
+        /// <summary>
+        /// Runs on the UI thread when SearchApp has scanned the folders: the list is built from the
+        /// new tables, unless this was a rescan of a panel that already has its list.
+        /// </summary>
+        private void OnLoadCompleted()
+        {
+            if (!quickStartInitialization)
+            {
+                QuickStartInitialization();
+            }
+            quickStartInitialization = false;
+        }
+
+        /// <summary>
+        /// Started when the panel is shown again (a resize to Normal): it fades in.
+        /// </summary>
+        private void SizeChange()
+        {
+            AddAppDic();
+        }
+
+        /// <summary>
+        /// Keeps the panel at the start-menu position while the taskbar moves or changes size,
+        /// for as long as the panel lives.
+        /// </summary>
+        private void AlwaysMonitorTaskBar()
+        {
+            Point last = TaskbarLocationAndSize.getStartMenuLocation(_size);
+            while (!IsDisposed)
+            {
+                Thread.Sleep(1000);
+                Point now = TaskbarLocationAndSize.getStartMenuLocation(_size);
+                if (now != last && IsHandleCreated && !IsDisposed)
+                {
+                    last = now;
+                    BeginInvoke(new Share.CrossDelegate(() => Location = now));
+                }
+            }
+        }
+
+        private void tTimer_Tick(object sender, EventArgs e)
+        {
+            lblDateAndTime.Text = DateTime.Now.ToString("yyyy-MM-dd dddd HH:mm:ss");
+        }
+
+        private void StartMenuItem()
+        {
+        }
+
+        private void 开始ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+        }
+
+        private void 开始ToolStripMenuItem_DropDownOpened(object sender, EventArgs e)
+        {
+        }
+
+        private void 开始ToolStripMenuItem_DropDownClosed(object sender, EventArgs e)
+        {
+        }
+
+        private void 开始ToolStripMenuItem_MouseEnter(object sender, EventArgs e)
+        {
+        }
+
+        private void 开始ToolStripMenuItem_MouseLeave(object sender, EventArgs e)
+        {
+        }
+
+        private void menuStripStart_MouseWheel(object sender, MouseEventArgs e)
+        {
+        }
+
+        private void lblDateAndTime_MouseHover(object sender, EventArgs e)
+        {
+        }
+
+        private void lblDateAndTime_MouseLeave(object sender, EventArgs e)
+        {
+        }
+
+        private void translucence_MouseEnter(object sender, EventArgs e)
+        {
+        }
+
+        private void translucence_MouseLeave(object sender, EventArgs e)
+        {
+        }
+
+        private void GetWeatherLoad()
+        {
+        }
+
+        private void GetWeather()
+        {
+        }
+
+        private void picWeather_MouseHover(object sender, EventArgs e)
+        {
+        }
+
+        private void picWeather_MouseLeave(object sender, EventArgs e)
+        {
+        }
+
+        private void translucenceWeather_MouseEnter(object sender, EventArgs e)
+        {
+        }
+
+        private void translucenceWeather_MouseLeave(object sender, EventArgs e)
+        {
+        }
+
+        private void tmrUpdateWeather_Tick(object sender, EventArgs e)
+        {
+        }
+
+        private void tmrGetWeatherAgain_Tick(object sender, EventArgs e)
+        {
+        }
+
+        private void Superru()
+        {
+            throw new NotImplementedException("Superrun run box and command results");
+        }
+
+        private void InvokeLoadName(string name, ComboBox comboBox, string output, string error)
+        {
+            throw new NotImplementedException("Superrun run box and command results");
+        }
+
+        private void RegSystemVolumeHotkeys(string name)
+        {
+        }
+
+        private void RegSystemVolumeAddHotkeys()
+        {
+        }
+
+        private void RegSystemVolumeReduceHotkeys()
+        {
+        }
+
+        private void RegSystemMuteHotkeys()
+        {
+        }
+
+        private void RegSuperrunHotkeys()
+        {
+        }
+
+        private void VersionPopMessage()
+        {
+        }
+
+        private void CheckTheVersionDeleteSpecifiedFile()
+        {
+        }
+    }
+}

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace MyQuickStart.Tests
+{
+    /// <summary>
+    /// The stand-in Windows host that tests/run.sh sets up (stubs/env.sh), and ways to drive the
+    /// program's forms from a test.
+    /// </summary>
+    public static class Host
+    {
+        public static readonly string Root = Environment.GetEnvironmentVariable("WINSTUB_ROOT");
+        public static readonly string Log = Environment.GetEnvironmentVariable("WINSTUB_LOG");
+        public static readonly string CommonPrograms = Path.Combine(Root, "ProgramData/Microsoft/Windows/Start Menu/Programs");
+        public static readonly string UserPrograms = Path.Combine(Root, "Users/user/AppData/Roaming/Microsoft/Windows/Start Menu/Programs");
+        public static readonly string System32 = Path.Combine(Root, "Windows/system32");
+        public static readonly string AppDir = AppDomain.CurrentDomain.BaseDirectory;
+
+        /// <summary>Texts of the message boxes that Answer closed.</summary>
+        public static readonly List<string> Messages = new List<string>();
+
+        /// <summary>
+        /// A new user: no settings, data or log beside the exe, empty Start-menu folders and host log.
+        /// </summary>
+        public static void Reset()
+        {
+            foreach (string name in new[] { "MQSConfig.ini", "Data.BrilaRix" })
+            {
+                File.Delete(Path.Combine(AppDir, name));
+            }
+            foreach (string dir in new[] { CommonPrograms, UserPrograms })
+            {
+                if (Directory.Exists(dir)) Directory.Delete(dir, true);
+                Directory.CreateDirectory(dir);
+            }
+            File.WriteAllText(Log, "");
+            Messages.Clear();
+        }
+
+        /// <summary>Writes a shortcut to target with stubs/mklnk.py.</summary>
+        public static string Link(string target, string folder, string name)
+        {
+            string link = Path.Combine(folder, name + ".lnk");
+            string script = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(Root)), "stubs/mklnk.py");
+            Process.Start(new ProcessStartInfo("python3", $"\"{script}\" \"{target}\" \"{link}\"") { UseShellExecute = false }).WaitForExit();
+            return link;
+        }
+
+        /// <summary>Runs the message loop until the condition holds or the time is up.</summary>
+        public static bool Pump(Func<bool> until, int milliseconds = 15000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                if (until()) return true;
+                Thread.Sleep(20);
+            }
+            return until();
+        }
+
+        /// <summary>Shows the program's panel as Program starts it, and waits for its list.</summary>
+        public static Frm.FrmMain StartPanel()
+        {
+            var panel = new Frm.FrmMain();
+            panel.Show();
+            Pump(() => Items(panel).Count > 0);
+            return panel;
+        }
+
+        /// <summary>
+        /// Ends a panel without closing it (closing ends the process): its timers stop, and it is disposed.
+        /// </summary>
+        public static void End(Form panel)
+        {
+            foreach (FieldInfo field in panel.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            {
+                if (field.GetValue(panel) is System.Windows.Forms.Timer timer) timer.Enabled = false;
+            }
+            panel.Dispose();
+        }
+
+        public static ListView.ListViewItemCollection Items(Frm.FrmMain panel)
+        {
+            return Field<ListView>(panel, "lvwQuickStart").Items;
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            Type type = target as Type ?? target.GetType();
+            return (T)type.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                .GetValue(target is Type ? null : target);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            return type.GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                .Invoke(target is Type ? null : target, args);
+        }
+
+        /// <summary>
+        /// Runs action while a timer closes each message box it opens, keeping the box's text.
+        /// </summary>
+        public static void Answer(Action action)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            timer.Tick += delegate
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+                {
+                    if (form.GetType().Name.Contains("MessageBox"))
+                    {
+                        Messages.Add(form.Text + ":" + Text(form));
+                        form.Close();
+                    }
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Dispose(); }
+        }
+
+        private static IEnumerable<Form> Cast(this FormCollection forms)
+        {
+            foreach (Form form in forms) yield return form;
+        }
+
+        private static string Text(Control control)
+        {
+            string text = "";
+            foreach (Control child in control.Controls) text += child.Text + Text(child);
+            return text;
+        }
+
+        public static string HostLog()
+        {
+            return File.Exists(Log) ? File.ReadAllText(Log) : "";
+        }
+    }
+}

@@ -1,0 +1,12 @@
+#!/bin/bash
+# Builds the program and its tests, and runs the tests under Xvfb with the stand-in Windows host.
+set -e
+top=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
+export WINSTUB_ROOT=$top/run/test-windows
+rm -rf "$WINSTUB_ROOT"
+source "$top/stubs/env.sh"
+dotnet build -nologo -v q "$top/tests/MyQuickStart.Tests/MyQuickStart.Tests.csproj" -o "$top/run/tests"
+runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)
+cp -r "$runner"/. "$top/run/tests/"
+cd "$top/run/tests"
+xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'openbox & sleep 1; mono xunit.console.exe MyQuickStart.Tests.dll -parallel none "$@"' tests "$@"
