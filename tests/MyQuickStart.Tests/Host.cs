@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -100,7 +101,8 @@ namespace MyQuickStart.Tests
         public static object Call(object target, string name, params object[] args)
         {
             Type type = target as Type ?? target.GetType();
-            return type.GetMethod(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+            return type.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length)
                 .Invoke(target is Type ? null : target, args);
         }
 

@@ -1,0 +1,134 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Windows.Forms;
+using MyQuickStart.Class;
+using Xunit;
+
+namespace MyQuickStart.Tests
+{
+    /// <summary>"Build and start": the rules the start rests on.</summary>
+    public class RulesTests
+    {
+        [Fact]
+        public void SettingsAndDataRoundTrip_TheFlagEncryptsTheStoredValue()
+        {
+            Host.Reset();
+            Share.WIniFiles.WriteString("QuickStartSet", "SkinType", "Zoom");
+            Share.WIniFiles.WriteBool("SystemRelated", "ScreenLockMute", true);
+            Assert.Equal("Zoom", Share.WIniFiles.ReadString("QuickStartSet", "SkinType", ""));
+            Assert.True(Share.WIniFiles.ReadBool("SystemRelated", "ScreenLockMute", false));
+            Assert.Equal("none", Share.WIniFiles.ReadString("QuickStartSet", "Missing", "none"));
+            Assert.Equal("Zo", Share.WIniFiles.ReadString("QuickStartSet", "SkinType", "", 3));
+
+            Share.WriteData.WriteString("Data", "QuickStart", "记事本^a.exe|", true);
+            Share.WriteData.WriteString("Data", "Plain", "记事本^a.exe|");
+            Assert.NotEqual("记事本^a.exe|", Share.WriteData.ReadString("Data", "QuickStart", ""));
+            Assert.Equal("记事本^a.exe|", Share.WriteData.ReadString("Data", "QuickStart", "", 50000, true));
+            Assert.Equal("记事本^a.exe|", Share.WriteData.ReadString("Data", "Plain", ""));
+            Assert.Contains("SkinType=Zoom", File.ReadAllText(Path.Combine(Host.AppDir, "MQSConfig.ini")));
+        }
+
+        [Fact]
+        public void AnotherMachinesSettingsAreDeletedAndItsListRebuilt()
+        {
+            Host.Reset();
+            File.WriteAllText(Path.Combine(Host.AppDir, "MQSConfig.ini"), "[System]\nHDID=DEADBEEF\n[Marker]\nKept=1\n");
+            Share.WriteData.WriteString("Initialization", "Complete", "True");
+            Share.WriteData.WriteString("Data", "QuickStart", "Old^" + Path.Combine(Host.System32, "calc.exe") + "|", true);
+            var panel = Host.StartPanel();
+            Assert.Equal("", Share.WIniFiles.ReadString("Marker", "Kept", ""));
+            Assert.True(Host.Pump(() => Share.WIniFiles.ReadString("System", "HDID", "") == Share.GetMNum()));
+            Assert.DoesNotContain("Old^", Share.WriteData.ReadString("Data", "QuickStart", "", 50000, true));
+            Host.End(panel);
+        }
+
+        [Fact]
+        public void JudgmentTimeAsksForARescanWhenTheLastIsMissingOrThreeHoursAway()
+        {
+            Host.Reset();
+            var panel = new Frm.FrmMain();
+            Func<DateTime, bool> judge = time =>
+            {
+                Share.WIniFiles.WriteString("ShellLinkUpdateTime", "LastTime", time.ToString("yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture));
+                return (bool)Host.Call(panel, "JudgmentTime");
+            };
+            Assert.True((bool)Host.Call(panel, "JudgmentTime"));
+            Assert.False(judge(DateTime.Now.AddHours(-2)));
+            Assert.True(judge(DateTime.Now.AddHours(-3).AddMinutes(-1)));
+            Assert.True(judge(DateTime.Now.AddHours(4)));
+            panel.Dispose();
+        }
+
+        [Fact]
+        public void HistoryAndShortcutRecordsAreSplitIntoTheTables()
+        {
+            Host.Reset();
+            var panel = new Frm.FrmMain();
+            Share.WriteData.WriteString("Data", "History", "a^x|b^y||a^z|", true);
+            Share.WriteData.WriteString("Data", "AppShellLink", "Editor^/p/Editor.lnk|Calc^/p/Calc.lnk|", true);
+            Share.WriteData.WriteString("Data", "AppPath", "calc.exe^/w/calc.exe|", true);
+            Host.Call(panel, "ReadHistory");
+            Host.Call(panel, "ReadShellLinkTxt");
+            Assert.Equal("z", Share.AppHistory["a"]);
+            Assert.Equal("y", Share.AppHistory["b"]);
+            Assert.Equal(2, Share.AppHistory.Count);
+            Assert.Equal("/p/Calc.lnk", Share.AppShellLink["Calc"]);
+            Assert.Equal(2, Share.AppShellLink.Count);
+            Assert.Equal("/w/calc.exe", Share.AppPath["calc.exe"]);
+            panel.Dispose();
+        }
+
+        [Fact]
+        public void HotKeyModifierNamesIgnoreCaseAndUnknownNamesGiveNone()
+        {
+            Type hotKey = typeof(Frm.FrmMain).Assembly.GetType("RegisteredHotkey.HotKey");
+            Assert.Equal(1, Host.Call(hotKey, "getkeycode", "alt"));
+            Assert.Equal(2, Host.Call(hotKey, "getkeycode", "CTRL"));
+            Assert.Equal(2, Host.Call(hotKey, "getkeycode", "ControlKey"));
+            Assert.Equal(4, Host.Call(hotKey, "getkeycode", "Shift"));
+            Assert.Equal(8, Host.Call(hotKey, "getkeycode", "Windows"));
+            Assert.Equal(0, Host.Call(hotKey, "getkeycode", " Ctrl"));
+        }
+
+        [Fact]
+        public void CmdKeepsWhatACommandPrints_AndAnErrorOutputSetsCmdError()
+        {
+            var cmd = new RunCmd.Cmd();
+            Assert.Equal("hello", cmd.RunCmd("echo hello", Application.StartupPath));
+            Assert.False(cmd.CmdError);
+            Assert.Contains("nosuchcommand", cmd.RunCmd("nosuchcommand", Application.StartupPath));
+            Assert.True(cmd.CmdError);
+            string error;
+            Assert.Equal("", RunCmd.Cmd.RunCmd("nosuchcommand", Application.StartupPath, out error));
+            Assert.Contains("not found", error);
+        }
+
+        [Fact]
+        public void ClosingThePanelEndsTheProgram()
+        {
+            string exe = Path.Combine(Host.AppDir, "MyQuickStart.exe");
+            var mono = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, WorkingDirectory = Host.AppDir });
+            try
+            {
+                Assert.True(Host.Pump(() => Run("wmctrl", "-l").Contains("QuickStart"), 20000));
+                Run("wmctrl", "-c QuickStart");
+                Assert.True(mono.WaitForExit(10000));
+            }
+            finally
+            {
+                if (!mono.HasExited) mono.Kill();
+            }
+        }
+
+        private static string Run(string file, string args)
+        {
+            var p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true });
+            string output = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return output;
+        }
+    }
+}
