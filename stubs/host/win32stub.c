@@ -153,3 +153,51 @@ void *GetClassLong(void *hwnd, int index) { return NULL; }
 void *GetClassLongPtr(void *hwnd, int index) { return NULL; }
 void *GetForegroundWindow(void) { return NULL; }
 void *GetWindowRect(void *hwnd, int *rect) { rect[0] = rect[1] = rect[2] = rect[3] = 0; return NULL; }
+
+/* shell32: what the shell is asked to do with a file is recorded. */
+static void to_utf8(const WCHAR *s, char *out, int size)
+{
+    int i, n = 0;
+    for (i = 0; s && s[i] && n < size - 4; i++) {
+        if (s[i] < 0x80) out[n++] = (char)s[i];
+        else if (s[i] < 0x800) { out[n++] = 0xC0 | (s[i] >> 6); out[n++] = 0x80 | (s[i] & 0x3F); }
+        else { out[n++] = 0xE0 | (s[i] >> 12); out[n++] = 0x80 | ((s[i] >> 6) & 0x3F); out[n++] = 0x80 | (s[i] & 0x3F); }
+    }
+    out[n] = 0;
+}
+
+static void record_utf16(const char *what, const WCHAR *a, const WCHAR *b)
+{
+    char x[1024], y[1024];
+    to_utf8(a, x, sizeof x);
+    to_utf8(b, y, sizeof y);
+    record("%s %s %s", what, x, y);
+}
+
+void *ShellExecute(void *hwnd, const WCHAR *verb, const WCHAR *file, const WCHAR *params, const WCHAR *dir, int show)
+{
+    char what[64] = "ShellExecute ";
+    to_utf8(verb, what + 13, 40);
+    record_utf16(what, file, params);
+    return (void *)42;
+}
+void *ShellExecuteW(void *hwnd, const WCHAR *verb, const WCHAR *file, const WCHAR *params, const WCHAR *dir, int show)
+{
+    return ShellExecute(hwnd, verb, file, params, dir, show);
+}
+
+struct SHELLEXECUTEINFOW {
+    uint32_t cbSize, fMask; void *hwnd; const WCHAR *lpVerb, *lpFile, *lpParameters, *lpDirectory;
+    int nShow; void *hInstApp, *lpIDList; const WCHAR *lpClass; void *hkeyClass; uint32_t dwHotKey;
+    void *hIcon, *hProcess;
+};
+int ShellExecuteEx(struct SHELLEXECUTEINFOW *info)
+{
+    char what[64] = "ShellExecuteEx ";
+    to_utf8(info->lpVerb, what + 15, 40);
+    record_utf16(what, info->lpFile, info->lpParameters);
+    return 1;
+}
+int ShellExecuteExW(struct SHELLEXECUTEINFOW *info) { return ShellExecuteEx(info); }
+
+void SHAddToRecentDocs(int flags, const WCHAR *path) { record_utf16("SHAddToRecentDocs", path, NULL); }

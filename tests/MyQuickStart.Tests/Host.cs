@@ -107,20 +107,23 @@ namespace MyQuickStart.Tests
         }
 
         /// <summary>
-        /// Runs action while a timer closes each message box it opens, keeping the box's text.
+        /// Runs action while a timer answers each modal box it opens: keeps the box's texts, types
+        /// input into its text box if given, and presses the button of that text.
         /// </summary>
-        public static void Answer(Action action)
+        public static void Answer(Action action, string button = "OK", string input = null)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
             timer.Tick += delegate
             {
                 foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
                 {
-                    if (form.GetType().Name.Contains("MessageBox"))
+                    if (!form.Modal) continue;
+                    Messages.Add(form.Text + ":" + Text(form));
+                    foreach (Control control in form.Controls)
                     {
-                        Messages.Add(form.Text + ":" + Text(form));
-                        form.Close();
+                        if (input != null && control is TextBox box) box.Text = input;
                     }
+                    form.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
                 }
             };
             timer.Start();

@@ -37,6 +37,7 @@ namespace MyQuickStart.Tests
             Host.Reset();
             File.WriteAllText(Path.Combine(Host.AppDir, "MQSConfig.ini"), "[System]\nHDID=DEADBEEF\n[Marker]\nKept=1\n");
             Share.WriteData.WriteString("Initialization", "Complete", "True");
+            Share.WriteData.WriteBool("Encryption", "Encryption", true);
             Share.WriteData.WriteString("Data", "QuickStart", "Old^" + Path.Combine(Host.System32, "calc.exe") + "|", true);
             var panel = Host.StartPanel();
             Assert.Equal("", Share.WIniFiles.ReadString("Marker", "Kept", ""));

@@ -208,9 +208,15 @@ namespace MyQuickStart.Class
             isLink = shortcut.Path != string.Empty && (File.Exists(shortcut.Path) || Directory.Exists(shortcut.Path));
             return shortcut;
         }
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
+        private static extern IntPtr ShellExecute(IntPtr hwnd, string operation, string file, string parameters, string directory, int showCmd);
+
+        /// <summary>
+        /// Starts the file through the shell's runas verb, which asks for the administrator's rights.
+        /// </summary>
         public static void RunAsAdministrator(string file, string arguments)
         {
-            throw new NotImplementedException("Quick-start list");
+            ShellExecute(IntPtr.Zero, "runas", file, arguments, Path.GetDirectoryName(file), 1);
         }
 
         public static void WindowsR()
@@ -218,6 +224,11 @@ namespace MyQuickStart.Class
             throw new NotImplementedException("Superrun run box and command results");
         }
 
+        /// <summary>
+        /// A new Start-menu shortcut whose name holds "txt" (a text file, such as a read-me, that
+        /// an install left for its users) is not taken into the list; the panel has nothing more
+        /// to do with it.
+        /// </summary>
         public static void TakeGiftForGuests(Form form)
         {
         }

@@ -3,24 +3,74 @@ using System.Runtime.InteropServices;
 
 namespace MyQuickStart.Class
 {
+    /// <summary>
+    /// The shell's properties window of a file.
+    /// </summary>
     public static class ShowFilePropertiesClass
     {
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
+        private struct SHELLEXECUTEINFO
+        {
+            public int cbSize;
+            public uint fMask;
+            public IntPtr hwnd;
+            public string lpVerb;
+            public string lpFile;
+            public string lpParameters;
+            public string lpDirectory;
+            public int nShow;
+            public IntPtr hInstApp;
+            public IntPtr lpIDList;
+            public string lpClass;
+            public IntPtr hkeyClass;
+            public uint dwHotKey;
+            public IntPtr hIcon;
+            public IntPtr hProcess;
+        }
+
+        private const uint SEE_MASK_INVOKEIDLIST = 0x0000000C;
+
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
+        private static extern bool ShellExecuteEx(ref SHELLEXECUTEINFO info);
+
         public static void ShowFileProperties(string path)
         {
-            throw new NotImplementedException("Quick-start list");
+            var info = new SHELLEXECUTEINFO
+            {
+                lpVerb = "properties",
+                lpFile = path,
+                nShow = 5,
+                fMask = SEE_MASK_INVOKEIDLIST
+            };
+            info.cbSize = Marshal.SizeOf(info);
+            ShellExecuteEx(ref info);
         }
     }
 
+    /// <summary>
+    /// The taskbar's list of an application: its id, and the items the taskbar keeps under it.
+    /// </summary>
     public static class TaskbarLib
     {
+        private const int SHARD_PATHW = 3;
+
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
+        private static extern void SHAddToRecentDocs(int flags, string path);
+
+        /// <summary>
+        /// An application that sets no id of its own is known to the taskbar by its full path.
+        /// </summary>
         public static string GetApplicationAppId(string path)
         {
-            throw new NotImplementedException("Quick-start list");
+            return System.IO.Path.GetFullPath(path);
         }
 
+        /// <summary>
+        /// Hands the application to the shell's recent items, which the taskbar shows in its list.
+        /// </summary>
         public static void AddRecentItemsToTaskbarCustomDestinationList(string aumid)
         {
-            throw new NotImplementedException("Quick-start list");
+            SHAddToRecentDocs(SHARD_PATHW, aumid);
         }
     }
 

@@ -5,16 +5,6 @@ using WeatherComHelper;
 
 namespace MyQuickStart.Frm
 {
-    public class FrmAddApp : Form
-    {
-        public FrmMain.FrmAddAppDelegate frmAddAppDelegate_;
-
-        public FrmAddApp()
-        {
-            throw new NotImplementedException("Quick-start list");
-        }
-    }
-
     public class FrmWeather : Form
     {
         public Weather Weather { get; set; }
