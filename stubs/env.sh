@@ -11,7 +11,7 @@ mkdir -p "$WINSTUB_BIN" "$WINSTUB_ROOT/Windows/system32" "$WINSTUB_ROOT/Users/us
     "$roaming/Microsoft/Internet Explorer/Quick Launch"
 gcc -shared -fPIC -O2 -o "$WINSTUB_BIN/libwin32stub.so" "$STUBS/host/win32stub.c"
 cp "$STUBS/host/cmd.exe" "$WINSTUB_BIN/cmd.exe"
-for p in Shutdown LogOff tsdiscon.exe Explorer.exe explorer.exe rundll32.exe control.exe sysdm.cpl xdg-open; do
+for p in Shutdown LogOff tsdiscon.exe Explorer.exe explorer.exe rundll32.exe control.exe sysdm.cpl xdg-open calc notepad mspaint control explorer; do
     cp "$STUBS/host/winprog" "$WINSTUB_BIN/$p"
 done
 cp "$STUBS/host/winprog" "$WINSTUB_ROOT/Windows/Explorer.exe"

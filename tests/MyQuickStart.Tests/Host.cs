@@ -117,13 +117,16 @@ namespace MyQuickStart.Tests
             {
                 foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
                 {
-                    if (!form.Modal) continue;
+                    if (!form.Modal && form.GetType().Name != "MessageBoxForm") continue;
                     Messages.Add(form.Text + ":" + Text(form));
-                    foreach (Control control in form.Controls)
+                    form.BeginInvoke(new Action(() =>
                     {
-                        if (input != null && control is TextBox box) box.Text = input;
-                    }
-                    form.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+                        foreach (Control control in form.Controls)
+                        {
+                            if (input != null && control is TextBox box) box.Text = input;
+                        }
+                        form.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+                    }));
                 }
             };
             timer.Start();

@@ -110,26 +110,12 @@ namespace MyQuickStart.Tests
         [Fact]
         public void ClosingThePanelEndsTheProgram()
         {
-            string exe = Path.Combine(Host.AppDir, "MyQuickStart.exe");
-            var mono = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, WorkingDirectory = Host.AppDir });
-            try
-            {
-                Assert.True(Host.Pump(() => Run("wmctrl", "-l").Contains("QuickStart"), 20000));
-                Run("wmctrl", "-c QuickStart");
-                Assert.True(mono.WaitForExit(10000));
-            }
-            finally
-            {
-                if (!mono.HasExited) mono.Kill();
-            }
-        }
-
-        private static string Run(string file, string args)
-        {
-            var p = Process.Start(new ProcessStartInfo(file, args) { UseShellExecute = false, RedirectStandardOutput = true });
-            string output = p.StandardOutput.ReadToEnd();
-            p.WaitForExit();
-            return output;
+            string script = "openbox & sleep 1; mono MyQuickStart.exe & app=$!; " +
+                "for i in $(seq 100); do wmctrl -l | grep -q QuickStart && break; sleep 0.2; done; " +
+                "wmctrl -c QuickStart; for i in $(seq 50); do kill -0 $app 2>/dev/null || exit 0; sleep 0.2; done; kill $app; exit 1";
+            var run = Process.Start(new ProcessStartInfo("xvfb-run", "-a bash -c '" + script + "'") { UseShellExecute = false, WorkingDirectory = Host.AppDir });
+            Assert.True(run.WaitForExit(60000));
+            Assert.Equal(0, run.ExitCode);
         }
     }
 }

@@ -219,9 +219,20 @@ namespace MyQuickStart.Class
             ShellExecute(IntPtr.Zero, "runas", file, arguments, Path.GetDirectoryName(file), 1);
         }
 
+        [DllImport("user32.dll")]
+        private static extern void keybd_event(byte vk, byte scan, int flags, int extraInfo);
+
+        /// <summary>
+        /// Asks Windows for its own Run box: the Windows key with R.
+        /// </summary>
         public static void WindowsR()
         {
-            throw new NotImplementedException("Superrun run box and command results");
+            const byte VK_LWIN = 0x5B, VK_R = 0x52;
+            const int KEYEVENTF_KEYUP = 2;
+            keybd_event(VK_LWIN, 0, 0, 0);
+            keybd_event(VK_R, 0, 0, 0);
+            keybd_event(VK_R, 0, KEYEVENTF_KEYUP, 0);
+            keybd_event(VK_LWIN, 0, KEYEVENTF_KEYUP, 0);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using MyQuickStart.Class;
@@ -138,14 +139,38 @@ namespace MyQuickStart.Frm
         {
         }
 
+        /// <summary>
+        /// Shows the one Superrun window; closing it only hides it.
+        /// </summary>
         private void Superru()
         {
-            throw new NotImplementedException("Superrun run box and command results");
+            FrmSuperRun superRun = Application.OpenForms.OfType<FrmSuperRun>().FirstOrDefault() ?? new FrmSuperRun();
+            superRun.Show();
+            superRun.Activate();
         }
 
+        /// <summary>
+        /// Shows on the UI thread what a console command printed for name: an error in a message
+        /// box, otherwise the output in a result window; a command that ran is kept in history.
+        /// </summary>
         private void InvokeLoadName(string name, ComboBox comboBox, string output, string error)
         {
-            throw new NotImplementedException("Superrun run box and command results");
+            Invoke(new Share.CrossDelegate(delegate
+            {
+                if (error != string.Empty)
+                {
+                    MessageBox.Show(error, name, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    BoDeactivate = true;
+                    return;
+                }
+                if (output != string.Empty)
+                {
+                    var frmCmdResult = new FrmCmdResult { Str = output, Text = string.Format("[{0}]运行结果", name), ShowIcon = false, ShowInTaskbar = false };
+                    frmCmdResult.Show();
+                }
+                StorageHistory(name, comboBox);
+                BoDeactivate = true;
+            }));
         }
 
         private void RegSystemVolumeHotkeys(string name)
