@@ -146,6 +146,31 @@ namespace MyQuickStart.Tests
             return text;
         }
 
+        /// <summary>
+        /// Starts the program as a user does, in a display of its own with a window manager, runs
+        /// the shell commands of script (xdotool, wmctrl) once its panel shows, and gives the
+        /// program's exit code, or -1 when it is still running 10 s later.
+        /// </summary>
+        public static int RunProgram(string script)
+        {
+            string run = "openbox & sleep 1; mono MyQuickStart.exe & app=$!; " +
+                "for i in $(seq 100); do wmctrl -l | grep -q QuickStart && break; sleep 0.2; done; sleep 1; " + script +
+                "; for i in $(seq 50); do kill -0 $app 2>/dev/null || { wait $app; exit $?; }; sleep 0.2; done; kill $app; exit 255";
+            var process = Process.Start(new ProcessStartInfo("xvfb-run", "-a -s \"-screen 0 1280x800x24\" bash -c '" + run + "'")
+            {
+                UseShellExecute = false,
+                WorkingDirectory = AppDir
+            });
+            process.WaitForExit();
+            return process.ExitCode == 255 ? -1 : process.ExitCode;
+        }
+
+        /// <summary>The lines of the host log, trimmed.</summary>
+        public static string[] Ran()
+        {
+            return HostLog().Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(l => l.Trim()).ToArray();
+        }
+
         public static string HostLog()
         {
             return File.Exists(Log) ? File.ReadAllText(Log) : "";

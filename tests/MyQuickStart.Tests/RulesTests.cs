@@ -110,12 +110,7 @@ namespace MyQuickStart.Tests
         [Fact]
         public void ClosingThePanelEndsTheProgram()
         {
-            string script = "openbox & sleep 1; mono MyQuickStart.exe & app=$!; " +
-                "for i in $(seq 100); do wmctrl -l | grep -q QuickStart && break; sleep 0.2; done; " +
-                "wmctrl -c QuickStart; for i in $(seq 50); do kill -0 $app 2>/dev/null || exit 0; sleep 0.2; done; kill $app; exit 1";
-            var run = Process.Start(new ProcessStartInfo("xvfb-run", "-a bash -c '" + script + "'") { UseShellExecute = false, WorkingDirectory = Host.AppDir });
-            Assert.True(run.WaitForExit(60000));
-            Assert.Equal(0, run.ExitCode);
+            Assert.Equal(0, Host.RunProgram("wmctrl -c QuickStart"));
         }
     }
 }
