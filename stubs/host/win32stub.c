@@ -201,3 +201,19 @@ int ShellExecuteEx(struct SHELLEXECUTEINFOW *info)
 int ShellExecuteExW(struct SHELLEXECUTEINFOW *info) { return ShellExecuteEx(info); }
 
 void SHAddToRecentDocs(int flags, const WCHAR *path) { record_utf16("SHAddToRecentDocs", path, NULL); }
+
+/* user32: a message name gets a number of its own in the range Windows gives them. */
+unsigned RegisterWindowMessage(const WCHAR *name)
+{
+    unsigned h = 5381;
+    while (name && *name) h = h * 33 + *name++;
+    return 0xC000 + h % 0x3FFF;
+}
+unsigned RegisterWindowMessageW(const WCHAR *name) { return RegisterWindowMessage(name); }
+
+/* shell32: the application bar is accepted and recorded. */
+unsigned SHAppBarMessage(int message, void *data)
+{
+    record("SHAppBarMessage %d", message);
+    return 1;
+}

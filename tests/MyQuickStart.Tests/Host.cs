@@ -43,6 +43,16 @@ namespace MyQuickStart.Tests
             Messages.Clear();
         }
 
+        /// <summary>
+        /// A setting in MQSConfig.ini before the start, with this machine's id beside it (a file
+        /// without it is deleted at the start as another machine's).
+        /// </summary>
+        public static void Set(string section, string key, string value)
+        {
+            Class.Share.WIniFiles.WriteString("System", "HDID", Class.Share.GetMNum());
+            Class.Share.WIniFiles.WriteString(section, key, value);
+        }
+
         /// <summary>Writes a shortcut to target with stubs/mklnk.py.</summary>
         public static string Link(string target, string folder, string name)
         {
@@ -84,6 +94,8 @@ namespace MyQuickStart.Tests
                 if (field.GetValue(panel) is System.Windows.Forms.Timer timer) timer.Enabled = false;
             }
             panel.Dispose();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
         }
 
         public static ListView.ListViewItemCollection Items(Frm.FrmMain panel)

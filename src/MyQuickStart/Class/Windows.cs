@@ -99,6 +99,10 @@ namespace MyQuickStart.Frm
         }
     }
 
+    /// <summary>
+    /// The shell's application bars: a window that sits along a screen edge and hears when a
+    /// full-screen application comes and goes.
+    /// </summary>
     public static class APIWrapper
     {
         public enum ABM
@@ -109,18 +113,16 @@ namespace MyQuickStart.Frm
 
         public enum ABN
         {
+            STATECHANGE = 0,
+            POSCHANGED = 1,
             FULLSCREENAPP = 2
         }
 
-        public static int RegisterWindowMessage(string name)
-        {
-            return 0;
-        }
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        public static extern int RegisterWindowMessage(string name);
 
-        public static uint SHAppBarMessage(int message, ref APPBARDATA data)
-        {
-            return 0;
-        }
+        [DllImport("shell32.dll")]
+        public static extern uint SHAppBarMessage(int message, ref APPBARDATA data);
     }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -129,5 +131,8 @@ namespace MyQuickStart.Frm
         public int cbSize;
         public IntPtr hWnd;
         public int uCallbackMessage;
+        public int uEdge;
+        public int left, top, right, bottom;
+        public IntPtr lParam;
     }
 }

@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using CoreAudioApi;
 using MyQuickStart.Class;
+using RegisteredHotkey;
 
 namespace MyQuickStart.Frm
 {
@@ -173,24 +176,65 @@ namespace MyQuickStart.Frm
             }));
         }
 
+        /// <summary>
+        /// Registers again the hotkey whose setting (its check box's key) FrmSet changed: the old
+        /// registration goes, and the new text is registered while the setting is on.
+        /// </summary>
         private void RegSystemVolumeHotkeys(string name)
         {
+            var hotkeys = new Dictionary<string, KeyValuePair<HotKey.HotKeyCallBackHanlder, Action>>
+            {
+                ["chkSystemeVolumeAddHotkey"] = new KeyValuePair<HotKey.HotKeyCallBackHanlder, Action>(VolumeUp, RegSystemVolumeAddHotkeys),
+                ["chkSystemeVolumeReduceHotkey"] = new KeyValuePair<HotKey.HotKeyCallBackHanlder, Action>(VolumeDown, RegSystemVolumeReduceHotkeys),
+                ["chkSystemMuteHotKeyHotkey"] = new KeyValuePair<HotKey.HotKeyCallBackHanlder, Action>(VolumeMute, RegSystemMuteHotkeys),
+                ["chkSuperrunHotKey"] = new KeyValuePair<HotKey.HotKeyCallBackHanlder, Action>(Superru, RegSuperrunHotkeys)
+            };
+            HotKey.UnRegist(Handle, hotkeys[name].Key);
+            if (Share.WIniFiles.ReadString("SystemRelated", name, "") == "True")
+            {
+                hotkeys[name].Value();
+            }
         }
 
         private void RegSystemVolumeAddHotkeys()
         {
+            HotKey.RegistFromStr(Handle, Share.WIniFiles.ReadString("SystemRelated", "txtSystemeVolumeAddHotkey", "Ctrl+Alt+Up"), VolumeUp);
         }
 
         private void RegSystemVolumeReduceHotkeys()
         {
+            HotKey.RegistFromStr(Handle, Share.WIniFiles.ReadString("SystemRelated", "txtSystemeVolumeReduceHotkey", "Ctrl+Alt+Down"), VolumeDown);
         }
 
         private void RegSystemMuteHotkeys()
         {
+            HotKey.RegistFromStr(Handle, Share.WIniFiles.ReadString("SystemRelated", "txtSystemMuteHotKeyHotkey", "Ctrl+Alt+M"), VolumeMute);
         }
 
         private void RegSuperrunHotkeys()
         {
+            HotKey.RegistFromStr(Handle, Share.WIniFiles.ReadString("SystemRelated", "txtSuperrunHotKey", "Ctrl+Alt+R"), Superru);
+        }
+
+        private AudioEndpointVolume Volume()
+        {
+            device = DevEnum.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eMultimedia);
+            return device.AudioEndpointVolume;
+        }
+
+        private void VolumeUp()
+        {
+            Volume().VolumeStepUp();
+        }
+
+        private void VolumeDown()
+        {
+            Volume().VolumeStepDown();
+        }
+
+        private void VolumeMute()
+        {
+            Volume().Mute = !Volume().Mute;
         }
 
         private void VersionPopMessage()

@@ -14,10 +14,6 @@ namespace MyQuickStart.Frm
     {
     }
 
-    public class FrmSystemVolumeToDesktopBands : Form
-    {
-    }
-
     public class TranslucenceForm : Form
     {
         public TranslucenceForm(Form form)
