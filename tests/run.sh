@@ -5,6 +5,8 @@ top=$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)
 export WINSTUB_ROOT=$top/run/test-windows
 rm -rf "$WINSTUB_ROOT"
 source "$top/stubs/env.sh"
+# Each panel watches its folders with inotify instances, and the tests start many panels in one process.
+if [ -w /proc/sys/fs/inotify/max_user_instances ] && [ "$(cat /proc/sys/fs/inotify/max_user_instances)" -lt 1024 ]; then echo 1024 > /proc/sys/fs/inotify/max_user_instances; fi
 dotnet build -nologo -v q "$top/tests/MyQuickStart.Tests/MyQuickStart.Tests.csproj" -o "$top/run/tests"
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)
 cp -r "$runner"/. "$top/run/tests/"

@@ -136,7 +136,12 @@ void keybd_event(unsigned char vk, unsigned char scan, int flags, int extra)
     record("keybd_event %d %d", vk, flags);
 }
 
-intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam) { return 0; }
+intptr_t SendMessage(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam)
+{
+    if (msg == 0x112) /* WM_SYSCOMMAND: the window manager is asked to act on a window */
+        record("SendMessage WM_SYSCOMMAND %ld", (long)wParam);
+    return 0;
+}
 intptr_t SendMessageW(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam) { return 0; }
 intptr_t SendMessageA(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam) { return 0; }
 uint32_t SetWindowLong(void *hwnd, int index, uint32_t value) { return 0; }
@@ -217,3 +222,22 @@ unsigned SHAppBarMessage(int message, void *data)
     record("SHAppBarMessage %d", message);
     return 1;
 }
+
+/* winmm: the sound device is the host, so what it is told to play is recorded. */
+int mciSendString(const WCHAR *command, WCHAR *ret, int size, void *callback)
+{
+    record_utf16("mciSendString", command, NULL);
+    return 0;
+}
+int mciSendStringW(const WCHAR *command, WCHAR *ret, int size, void *callback) { return mciSendString(command, ret, size, callback); }
+
+/* user32 and gdi32: layered windows and their device contexts; this desktop draws the window's
+ * own background picture, so these succeed with nothing more to do. */
+void *GetDC(void *hwnd) { return (void *)1; }
+int ReleaseDC(void *hwnd, void *dc) { return 1; }
+void *CreateCompatibleDC(void *dc) { return (void *)2; }
+void *SelectObject(void *dc, void *obj) { return (void *)3; }
+int DeleteObject(void *obj) { return 1; }
+int DeleteDC(void *dc) { return 1; }
+int UpdateLayeredWindow(void *hwnd, void *dst, void *pt, void *size, void *src, void *srcpt, int key, void *blend, int flags) { return 1; }
+int ReleaseCapture(void) { return 1; }

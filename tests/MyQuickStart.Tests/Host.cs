@@ -177,6 +177,12 @@ namespace MyQuickStart.Tests
             return process.ExitCode == 255 ? -1 : process.ExitCode;
         }
 
+        /// <summary>Moves the display's pointer, so that it rests where a test wants it.</summary>
+        public static void Pointer(int x, int y)
+        {
+            Process.Start(new ProcessStartInfo("xdotool", $"mousemove {x} {y}") { UseShellExecute = false }).WaitForExit();
+        }
+
         /// <summary>The lines of the host log, trimmed.</summary>
         public static string[] Ran()
         {

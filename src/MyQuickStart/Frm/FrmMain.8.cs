@@ -94,20 +94,34 @@ namespace MyQuickStart.Frm
         {
         }
 
+        /// <summary>
+        /// Resting the pointer on the date opens the calendar after AsynShowCalen's delay.
+        /// </summary>
         private void lblDateAndTime_MouseHover(object sender, EventArgs e)
         {
+            unShowCalendar = false;
+            new Thread(AsynShowCalen).Start();
         }
 
+        /// <summary>
+        /// Leaving the date cancels a pending show, and closes the calendar after the delay unless
+        /// the pointer has gone on to it.
+        /// </summary>
         private void lblDateAndTime_MouseLeave(object sender, EventArgs e)
         {
+            unShowCalendar = true;
+            new Thread(AsynHideCalendar).Start();
         }
 
         private void translucence_MouseEnter(object sender, EventArgs e)
         {
+            _hoverCalendar = true;
         }
 
         private void translucence_MouseLeave(object sender, EventArgs e)
         {
+            _hoverCalendar = false;
+            new Thread(HideCalen).Start();
         }
 
         private void GetWeatherLoad()

@@ -60,6 +60,7 @@ namespace MyQuickStart.Frm
 			// keep its current size and position.
 			User32.SetWindowPos(this.Handle, -1, 0, 0, 0, 0, 19);
 			this.Load += new EventHandler(FrmPoinTimeShow_Load);
+			this.MouseDown += new MouseEventHandler(Form1_MouseDown);
 		}
 
 		#region --播放报时声音---
