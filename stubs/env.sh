@@ -20,3 +20,6 @@ for p in notepad.exe calc.exe mspaint.exe SnippingTool.exe; do
 done
 export PATH="$WINSTUB_BIN:$PATH" LD_LIBRARY_PATH="$WINSTUB_BIN${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 export MONO_IOMAP=all SystemRoot="$WINSTUB_ROOT/Windows" windir="$WINSTUB_ROOT/Windows" Appdata="$roaming"
+# The real services cannot be reached from here: requests for them end at a closed port of this
+# machine instead of going out, and the loopback server (stubs/server.sh) is asked directly.
+export http_proxy=http://127.0.0.1:9 no_proxy=127.0.0.1,localhost

@@ -195,3 +195,69 @@ namespace MyQuickStart.Tests
         }
     }
 }
+
+namespace MyQuickStart.Tests
+{
+    /// <summary>
+    /// stubs/server.sh on a free port of this machine, serving a folder of its own; stopped on Dispose.
+    /// </summary>
+    public sealed class Server : System.IDisposable
+    {
+        private System.Diagnostics.Process _process;
+
+        public readonly string Folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mqs-server-" + System.Guid.NewGuid().ToString("N"));
+        public readonly int Port;
+
+        public Server()
+        {
+            System.IO.Directory.CreateDirectory(Folder);
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Start();
+        }
+
+        public string Address => "http://127.0.0.1:" + Port + "/";
+
+        public void Put(string path, byte[] content)
+        {
+            string file = System.IO.Path.Combine(Folder, path);
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+            System.IO.File.WriteAllBytes(file, content);
+        }
+
+        public void Put(string path, string content)
+        {
+            Put(path, System.Text.Encoding.UTF8.GetBytes(content));
+        }
+
+        public void Start()
+        {
+            string script = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetDirectoryName(Host.Root)), "stubs/server.sh");
+            _process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", $"\"{script}\" \"{Folder}\" {Port}")
+            {
+                UseShellExecute = false,
+                RedirectStandardError = true,
+                RedirectStandardOutput = true
+            });
+            Host.Pump(() =>
+            {
+                try { new System.Net.Sockets.TcpClient("127.0.0.1", Port).Close(); return true; }
+                catch (System.Net.Sockets.SocketException) { return false; }
+            }, 10000);
+        }
+
+        public void Stop()
+        {
+            if (!_process.HasExited) _process.Kill();
+            _process.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            Stop();
+            System.IO.Directory.Delete(Folder, true);
+        }
+    }
+}

@@ -124,36 +124,55 @@ namespace MyQuickStart.Frm
             new Thread(HideCalen).Start();
         }
 
+        /// <summary>
+        /// The weather picture is fetched once the panel has loaded.
+        /// </summary>
         private void GetWeatherLoad()
         {
+            BeginInvoke(new Share.CrossDelegate(GetWeather));
         }
 
         private void GetWeather()
         {
+            WeatherShowControls();
         }
 
         private void picWeather_MouseHover(object sender, EventArgs e)
         {
+            new Thread(AsynShowWeather).Start();
         }
 
         private void picWeather_MouseLeave(object sender, EventArgs e)
         {
+            _unShowWeather = true;
+            new Thread(AsynHide).Start();
         }
 
         private void translucenceWeather_MouseEnter(object sender, EventArgs e)
         {
+            _hoverWeather = true;
         }
 
         private void translucenceWeather_MouseLeave(object sender, EventArgs e)
         {
+            _hoverWeather = false;
+            new Thread(AsynHideWeather).Start();
         }
 
         private void tmrUpdateWeather_Tick(object sender, EventArgs e)
         {
+            GetWeather();
         }
 
+        /// <summary>
+        /// Runs every 30 s while the last fetch failed, until one succeeds.
+        /// </summary>
         private void tmrGetWeatherAgain_Tick(object sender, EventArgs e)
         {
+            if (!isPing)
+            {
+                GetWeather();
+            }
         }
 
         /// <summary>
