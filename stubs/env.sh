@@ -19,6 +19,7 @@ for p in notepad.exe calc.exe mspaint.exe SnippingTool.exe; do
     cp "$STUBS/host/winprog" "$WINSTUB_ROOT/Windows/system32/$p"
 done
 export PATH="$WINSTUB_BIN:$PATH" LD_LIBRARY_PATH="$WINSTUB_BIN${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
+export MONO_REGISTRY_PATH="$WINSTUB_ROOT/registry"
 export MONO_IOMAP=all SystemRoot="$WINSTUB_ROOT/Windows" windir="$WINSTUB_ROOT/Windows" Appdata="$roaming"
 # The real services cannot be reached from here: requests for them end at a closed port of this
 # machine instead of going out, and the loopback server (stubs/server.sh) is asked directly.

@@ -11,4 +11,4 @@ dotnet build -nologo -v q "$top/tests/MyQuickStart.Tests/MyQuickStart.Tests.cspr
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)
 cp -r "$runner"/. "$top/run/tests/"
 cd "$top/run/tests"
-xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'openbox & sleep 1; mono xunit.console.exe MyQuickStart.Tests.dll -parallel none "$@"' tests "$@"
+timeout 1800 xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'openbox & sleep 1; mono xunit.console.exe MyQuickStart.Tests.dll -parallel none "$@"' tests "$@"

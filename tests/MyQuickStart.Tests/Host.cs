@@ -125,18 +125,21 @@ namespace MyQuickStart.Tests
         public static void Answer(Action action, string button = "OK", string input = null)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 200 };
+            var seen = new Dictionary<Form, int>();
             timer.Tick += delegate
             {
                 foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
                 {
                     if (!form.Modal && form.GetType().Name != "MessageBoxForm") continue;
+                    // Each box is answered once; a file dialog only after it has made its thumbnails.
+                    seen[form] = seen.TryGetValue(form, out int ticks) ? ticks + 1 : 1;
+                    bool fileDialog = form.Controls.Cast<Control>().Any(c => c.GetType().Name == "MWFFileView");
+                    if (seen[form] != (fileDialog ? 8 : 2)) continue;
                     Messages.Add(form.Text + ":" + Text(form));
                     form.BeginInvoke(new Action(() =>
                     {
-                        foreach (Control control in form.Controls)
-                        {
-                            if (input != null && control is TextBox box) box.Text = input;
-                        }
+                        Control entry = form.Controls.Cast<Control>().FirstOrDefault(c => c is TextBox || c is ComboBox box && box.DropDownStyle == ComboBoxStyle.DropDown);
+                        if (input != null) entry.Text = input;
                         form.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
                     }));
                 }

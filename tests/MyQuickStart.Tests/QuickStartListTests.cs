@@ -127,7 +127,7 @@ namespace MyQuickStart.Tests
             Click(panel, "打开文件位置ToolStripMenuItem_Click");
             Click(panel, "属性ToolStripMenuItem1_Click");
             Click(panel, "固定到任务栏ToolStripMenuItem_Click");
-            Assert.True(Host.Pump(() => Host.HostLog().Contains("SHAddToRecentDocs " + Path.GetFullPath(Calc)), 5000));
+            Assert.True(Host.Pump(() => Host.HostLog().Contains("SHAddToRecentDocs " + Path.GetFullPath(Calc)) && Host.HostLog().Contains("Explorer.exe"), 5000));
             string log = Host.HostLog();
             Assert.Contains("ShellExecute runas " + Calc, log);
             Assert.Matches("Explorer.exe /select,.*calc.exe", log);
@@ -158,7 +158,7 @@ namespace MyQuickStart.Tests
             Click(panel, "属性ToolStripMenuItem_Click");
             Click(panel, "btnControlPanel_Click");
             Assert.True(Host.Pump(() => Host.HostLog().Contains("control.exe"), 5000));
-            Assert.True(Host.Pump(() => Host.HostLog().Contains("sysdm.cpl"), 5000));
+            Assert.True(Host.Pump(() => Host.HostLog().Contains("sysdm.cpl") && Host.HostLog().Contains("explorer.exe"), 5000));
             Assert.Contains("explorer.exe ::{20D04FE0-3AEA-1069-A2D8-08002B30309D}", Host.HostLog());
             Host.End(panel);
         }

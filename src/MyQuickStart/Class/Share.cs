@@ -244,14 +244,30 @@ namespace MyQuickStart.Class
         {
         }
 
+        /// <summary>
+        /// The system's accent colour, as Windows keeps it (DWM's ColorizationColor, 0xAARRGGBB),
+        /// made opaque; empty when none is kept.
+        /// </summary>
         public static System.Drawing.Color RefreshColors()
         {
-            throw new NotImplementedException("Skins");
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\DWM"))
+            {
+                object value = key?.GetValue("ColorizationColor");
+                return value == null ? System.Drawing.Color.Empty : System.Drawing.Color.FromArgb(255, System.Drawing.Color.FromArgb(Convert.ToInt32(value)));
+            }
         }
 
+        /// <summary>
+        /// The part of the picture of this size whose top-left corner is at left, top.
+        /// </summary>
         public static System.Drawing.Image GetPartOfImage(System.Drawing.Image image, int width, int height, int left, int top)
         {
-            throw new NotImplementedException("Skins");
+            var part = new System.Drawing.Bitmap(width, height);
+            using (var g = System.Drawing.Graphics.FromImage(part))
+            {
+                g.DrawImage(image, new System.Drawing.Rectangle(0, 0, width, height), new System.Drawing.Rectangle(left, top, width, height), System.Drawing.GraphicsUnit.Pixel);
+            }
+            return part;
         }
 
         public static bool DayOrNight(DateTime time)
