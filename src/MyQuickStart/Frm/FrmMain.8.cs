@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using CoreAudioApi;
+using MSjogren.Samples.ShellLink;
 using MyQuickStart.Class;
 using RegisteredHotkey;
 
@@ -66,32 +70,128 @@ namespace MyQuickStart.Frm
             lblDateAndTime.Text = DateTime.Now.ToString("yyyy-MM-dd dddd HH:mm:ss");
         }
 
+        private readonly object startMenuLock = new object();
+
+        /// <summary>
+        /// Builds 「开始」菜单 from the Start-menu folders (the common one and the user's, as
+        /// SearchApp finds them): a submenu for each folder, the two trees joined where their
+        /// folders share a path, and an item for each shortcut. It runs off the UI thread and hands
+        /// the finished menu over to it.
+        /// </summary>
         private void StartMenuItem()
         {
+            lock (startMenuLock)
+            {
+                var menus = new Dictionary<string, ToolStripMenuItem>();
+                var top = new List<ToolStripMenuItem>();
+                foreach (int csidl in new[] { 0x16, 11 })
+                {
+                    var folder = new StringBuilder(260);
+                    SHGetFolderPath(IntPtr.Zero, csidl, IntPtr.Zero, 0, folder);
+                    if (Directory.Exists(folder.ToString()))
+                    {
+                        AddStartMenuFolder(folder.ToString(), "", top.Add, menus);
+                    }
+                }
+                if (IsDisposed || !IsHandleCreated) return;
+                Invoke(new Share.CrossDelegate(delegate
+                {
+                    UnShowMenu();
+                    StartMenuList.Clear();
+                    foreach (var pair in menus) StartMenuList[pair.Key] = pair.Value;
+                    item.Clear();
+                    item.AddRange(top.OrderBy(m => m.HasDropDownItems ? 0 : 1).ThenBy(m => m.Text));
+                    开始ToolStripMenuItem.DropDownItems.AddRange(item.ToArray());
+                }));
+            }
+        }
+
+        private void AddStartMenuFolder(string folder, string relative, Action<ToolStripMenuItem> add, Dictionary<string, ToolStripMenuItem> menus)
+        {
+            foreach (string sub in Directory.GetDirectories(folder).OrderBy(d => d))
+            {
+                string key = Path.Combine(relative, Path.GetFileName(sub));
+                if (!menus.TryGetValue(key, out ToolStripMenuItem menu))
+                {
+                    menu = new ToolStripMenuItem(Path.GetFileName(sub));
+                    menus[key] = menu;
+                    add(menu);
+                }
+                AddStartMenuFolder(sub, key, m => menu.DropDownItems.Add(m), menus);
+            }
+            foreach (string link in Directory.GetFiles(folder, "*.lnk").OrderBy(f => f))
+            {
+                var shortcut = new ToolStripMenuItem(Path.GetFileNameWithoutExtension(link)) { Tag = link };
+                shortcut.Click += StartMenuShortcut_Click;
+                add(shortcut);
+            }
+        }
+
+        /// <summary>
+        /// Starts the shortcut's target (the shortcut itself when it has none that exists) and
+        /// hides the panel.
+        /// </summary>
+        private void StartMenuShortcut_Click(object sender, EventArgs e)
+        {
+            string link = (string)((ToolStripMenuItem)sender).Tag;
+            bool isLink;
+            ShellShortcut shortcut = Share.IsLinkToPath(link, out isLink);
+            try
+            {
+                Process.Start(isLink ? shortcut.Path : link);
+            }
+            catch (Exception exception)
+            {
+                Common.LogUtil.WriteError(exception, Application.StartupPath + "\\Log");
+            }
+            BoDeactivate = true;
+            WindowState = FormWindowState.Minimized;
+            OnDeactivate(null);
         }
 
         private void 开始ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            开始ToolStripMenuItem.ShowDropDown();
         }
 
+        /// <summary>
+        /// While the menu is open the panel stays.
+        /// </summary>
         private void 开始ToolStripMenuItem_DropDownOpened(object sender, EventArgs e)
         {
+            _isMenuStripOpen = true;
+            BoDeactivate = false;
         }
 
         private void 开始ToolStripMenuItem_DropDownClosed(object sender, EventArgs e)
         {
+            _isMenuStripOpen = false;
+            BoDeactivate = true;
         }
 
+        /// <summary>
+        /// The highlighted item is light, so its text turns dark while the pointer is on it.
+        /// </summary>
         private void 开始ToolStripMenuItem_MouseEnter(object sender, EventArgs e)
         {
+            开始ToolStripMenuItem.ForeColor = Color.Black;
         }
 
         private void 开始ToolStripMenuItem_MouseLeave(object sender, EventArgs e)
         {
+            开始ToolStripMenuItem.ForeColor = _thisFontColor;
         }
 
+        /// <summary>
+        /// While the menu is open the wheel moves its selection: up and down arrow keys.
+        /// </summary>
         private void menuStripStart_MouseWheel(object sender, MouseEventArgs e)
         {
+            if (!_isMenuStripOpen) return;
+            up = e.Delta > 0;
+            down = e.Delta < 0;
+            if (up) Keyboard.KeyUp();
+            if (down) Keyboard.KeyDown();
         }
 
         /// <summary>
