@@ -147,7 +147,20 @@ intptr_t SendMessageA(void *hwnd, unsigned msg, intptr_t wParam, intptr_t lParam
 uint32_t SetWindowLong(void *hwnd, int index, uint32_t value) { return 0; }
 uint32_t GetWindowLong(void *hwnd, int index) { return 0; }
 int SetLayeredWindowAttributes(void *hwnd, int key, int alpha, int flags) { return 1; }
-void *FindWindow(const char *cls, const char *name) { return NULL; }
+/* The taskbar and its start button are the only windows of the shell that the program looks for. */
+void *FindWindow(const char *cls, const char *name)
+{
+    return cls && strcmp(cls, "Shell_TrayWnd") == 0 ? (void *)0x100 : NULL;
+}
+void *FindWindowEx(void *parent, void *after, const char *cls, const char *name)
+{
+    return parent == (void *)0x100 && cls && strcmp(cls, "Start") == 0 ? (void *)0x101 : NULL;
+}
+int ShowWindow(void *hwnd, int cmd)
+{
+    record("ShowWindow %ld %d", (long)(intptr_t)hwnd, cmd);
+    return 1;
+}
 void *SetParent(void *child, void *parent) { return NULL; }
 int SetWindowPos(void *hwnd, intptr_t after, int x, int y, int cx, int cy, unsigned flags) { return 1; }
 int AnimateWindow(void *hwnd, int time, int flags) { return 1; }

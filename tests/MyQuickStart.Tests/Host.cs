@@ -168,16 +168,36 @@ namespace MyQuickStart.Tests
         /// </summary>
         public static int RunProgram(string script)
         {
-            string run = "openbox & sleep 1; mono MyQuickStart.exe & app=$!; " +
+            int code = RunDisplay("mono MyQuickStart.exe & app=$!; " +
                 "for i in $(seq 100); do wmctrl -l | grep -q QuickStart && break; sleep 0.2; done; sleep 1; " + script +
-                "; for i in $(seq 50); do kill -0 $app 2>/dev/null || { wait $app; exit $?; }; sleep 0.2; done; kill $app; exit 255";
-            var process = Process.Start(new ProcessStartInfo("xvfb-run", "-a -s \"-screen 0 1280x800x24\" bash -c '" + run + "'")
+                "; for i in $(seq 50); do kill -0 $app 2>/dev/null || { wait $app; exit $?; }; sleep 0.2; done; kill $app; exit 255", AppDir);
+            return code == 255 ? -1 : code;
+        }
+
+        /// <summary>Runs a shell script in a new display with a window manager; its exit code.</summary>
+        public static int RunDisplay(string script, string folder)
+        {
+            var process = Process.Start(new ProcessStartInfo("xvfb-run", "-a -s \"-screen 0 1280x800x24\" bash -c 'openbox & sleep 1; " + script + "'")
             {
                 UseShellExecute = false,
-                WorkingDirectory = AppDir
+                WorkingDirectory = folder
             });
             process.WaitForExit();
-            return process.ExitCode == 255 ? -1 : process.ExitCode;
+            return process.ExitCode;
+        }
+
+        /// <summary>A copy of the program in a folder of its own, with settings of its own.</summary>
+        public static string CopyProgram(params string[] settings)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "mqs-app-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Background"));
+            foreach (string file in Directory.GetFiles(AppDir).Where(f => Path.GetFileName(f).StartsWith("MyQuickStart.exe") || f.EndsWith("Stubs.dll") || Path.GetFileName(f).StartsWith("System.") || f.EndsWith("CityId.txt")))
+            {
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            }
+            File.Copy(Path.Combine(AppDir, "Background", "default.jpg"), Path.Combine(folder, "Background", "default.jpg"));
+            File.WriteAllText(Path.Combine(folder, "MQSConfig.ini"), "[System]\nHDID=" + Class.Share.GetMNum() + "\n" + string.Join("\n", settings) + "\n");
+            return folder;
         }
 
         /// <summary>Moves the display's pointer, so that it rests where a test wants it.</summary>

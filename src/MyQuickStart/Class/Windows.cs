@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Microsoft.Win32;
 
 namespace MyQuickStart.Class
 {
@@ -74,28 +75,74 @@ namespace MyQuickStart.Class
         }
     }
 
+    /// <summary>
+    /// Pins a program to the taskbar, or takes it off, through the shell's verbs for that.
+    /// </summary>
     public static class Win7Taskbar
     {
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
+        private static extern IntPtr ShellExecute(IntPtr hwnd, string operation, string file, string parameters, string directory, int showCmd);
+
         public static void LockApp(bool lockApp, string path)
         {
-            throw new NotImplementedException("Update check, and the Windows shell tweaks");
+            ShellExecute(IntPtr.Zero, lockApp ? "taskbarpin" : "taskbarunpin", path, null, null, 0);
         }
     }
 }
 
 namespace MyQuickStart.Frm
 {
+    /// <summary>
+    /// Windows 8's taskbar and window frames made see-through like Windows 7's glass.
+    /// </summary>
     public static class Aero8Tuner
     {
         public static void WinAeroGlass(bool on)
         {
+            if (!on) return;
+            using (var key = Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\DWM"))
+            {
+                key.SetValue("ColorizationOpaqueBlend", 0, RegistryValueKind.DWord);
+            }
         }
     }
 
+    /// <summary>
+    /// Windows 8's Metro parts taken out of the way: the start screen at logon, the start button,
+    /// the charms hint, the switcher and the hot corners, each when asked.
+    /// </summary>
     public static class SkipMetroSuite
     {
-        public static void SkipMetroButton(bool a, bool killStartButton, bool c, bool d, bool e)
+        [DllImport("user32.dll")]
+        private static extern IntPtr FindWindow(string className, string windowName);
+
+        [DllImport("user32.dll")]
+        private static extern IntPtr FindWindowEx(IntPtr parent, IntPtr after, string className, string windowName);
+
+        [DllImport("user32.dll")]
+        private static extern bool ShowWindow(IntPtr hWnd, int cmdShow);
+
+        private const string EdgeUi = @"Software\Microsoft\Windows\CurrentVersion\ImmersiveShell\EdgeUi";
+
+        private static void Set(string key, string name, int value)
         {
+            using (var opened = Registry.CurrentUser.CreateSubKey(key))
+            {
+                opened.SetValue(name, value, RegistryValueKind.DWord);
+            }
+        }
+
+        public static void SkipMetroButton(bool skipStartScreen, bool killStartButton, bool disableCharmsHint, bool disableSwitcher, bool disableHotCorners)
+        {
+            if (skipStartScreen) Set(@"Software\Microsoft\Windows\CurrentVersion\Explorer\StartPage", "OpenAtLogon", 0);
+            if (killStartButton)
+            {
+                IntPtr start = FindWindowEx(FindWindow("Shell_TrayWnd", null), IntPtr.Zero, "Start", null);
+                if (start != IntPtr.Zero) ShowWindow(start, 0);
+            }
+            if (disableCharmsHint) Set(EdgeUi, "DisableCharmsHint", 1);
+            if (disableSwitcher) Set(EdgeUi, "DisableTLCorner", 1);
+            if (disableHotCorners) Set(EdgeUi, "DisableTRCorner", 1);
         }
     }
 

@@ -280,7 +280,7 @@ namespace MyQuickStart.Frm
         private void CheckVersionUpdate()
         {
             Thread.Sleep(0x7530);
-            string baseurl = "http://updates.example/config/Version.txt";
+            string baseurl = WIniFiles.ReadString("Update", "VersionUrl", "http://updates.example/config/Version.txt");
             ArrayList list = GetSource(baseurl);
             if (list != null)
             {

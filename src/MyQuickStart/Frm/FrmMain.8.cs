@@ -370,12 +370,35 @@ namespace MyQuickStart.Frm
             Volume().Mute = !Volume().Mute;
         }
 
+        /// <summary>
+        /// A newer version is out: its window shows.
+        /// </summary>
         private void VersionPopMessage()
         {
+            fRunUpdata();
         }
 
+        /// <summary>
+        /// Removes the program an update replaced, once the new one runs (the old one may take a
+        /// moment to end).
+        /// </summary>
         private void CheckTheVersionDeleteSpecifiedFile()
         {
+            for (int i = 0; i < 10 && File.Exists(FrmUpdate.OldProgram); i++)
+            {
+                try
+                {
+                    File.Delete(FrmUpdate.OldProgram);
+                }
+                catch (IOException)
+                {
+                    Thread.Sleep(1000);
+                }
+                catch (UnauthorizedAccessException)
+                {
+                    Thread.Sleep(1000);
+                }
+            }
         }
     }
 }
