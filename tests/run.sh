@@ -10,5 +10,12 @@ if [ -w /proc/sys/fs/inotify/max_user_instances ] && [ "$(cat /proc/sys/fs/inoti
 dotnet build -nologo -v q "$top/tests/MyQuickStart.Tests/MyQuickStart.Tests.csproj" -o "$top/run/tests"
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)
 cp -r "$runner"/. "$top/run/tests/"
+cp "$top/stubs/MyQuickStart.exe.config" "$top/run/tests/"
 cd "$top/run/tests"
-timeout 1800 xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'openbox & sleep 1; mono xunit.console.exe MyQuickStart.Tests.dll -parallel none "$@"' tests "$@"
+timeout 1800 xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'openbox & sleep 1; mono xunit.console.exe MyQuickStart.Tests.dll -parallel none "$@"' tests "$@" | tee "$top/run/tests.log"
+# The runner's summary decides: a run that ended without one failed.
+summary=$(grep -o "Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*" "$top/run/tests.log" | tail -1)
+[ -n "$summary" ] || { echo "0 passed, 1 failed"; exit 1; }
+read -r total errors failed < <(echo "$summary" | grep -o "[0-9]*" | tr '\n' ' ')
+echo "$((total - errors - failed)) passed, $((errors + failed)) failed"
+[ "$errors" = 0 ] && [ "$failed" = 0 ]
