@@ -14,8 +14,8 @@ cp "$top/stubs/MyQuickStart.exe.config" "$top/run/tests/"
 cd "$top/run/tests"
 timeout 1800 xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'openbox & sleep 1; mono xunit.console.exe MyQuickStart.Tests.dll -parallel none "$@"' tests "$@" | tee "$top/run/tests.log"
 # The runner's summary decides: a run that ended without one failed.
-summary=$(grep -o "Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*" "$top/run/tests.log" | tail -1)
-[ -n "$summary" ] || { echo "0 passed, 1 failed"; exit 1; }
-read -r total errors failed < <(echo "$summary" | grep -o "[0-9]*" | tr '\n' ' ')
+summary=$(grep -o "Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*" "$top/run/tests.log" | tail -1 || true)
+[[ $summary =~ Total:\ ([0-9]+),\ Errors:\ ([0-9]+),\ Failed:\ ([0-9]+) ]] || { echo "0 passed, 1 failed"; exit 1; }
+total=${BASH_REMATCH[1]} errors=${BASH_REMATCH[2]} failed=${BASH_REMATCH[3]}
 echo "$((total - errors - failed)) passed, $((errors + failed)) failed"
 [ "$errors" = 0 ] && [ "$failed" = 0 ]
