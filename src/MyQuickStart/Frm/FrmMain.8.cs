@@ -56,11 +56,11 @@ namespace MyQuickStart.Frm
             while (!IsDisposed)
             {
                 Thread.Sleep(1000);
-                Point now = TaskbarLocationAndSize.getStartMenuLocation(_size);
-                if (now != last && IsHandleCreated && !IsDisposed)
+                Point current = TaskbarLocationAndSize.getStartMenuLocation(_size);
+                if (current != last && IsHandleCreated && !IsDisposed)
                 {
-                    last = now;
-                    BeginInvoke(new Share.CrossDelegate(() => Location = now));
+                    last = current;
+                    BeginInvoke(new Share.CrossDelegate(() => Location = current));
                 }
             }
         }
