@@ -45,8 +45,7 @@ namespace MyQuickStart.Class
 
             public static bool ReadBool(string section, string key, bool defaultValue)
             {
-                bool value;
-                return bool.TryParse(Ini.Read(section, key, "", 50000), out value) ? value : defaultValue;
+                return Ini.ReadBool(section, key, defaultValue);
             }
 
             public static void WriteBool(string section, string key, bool value)
@@ -76,8 +75,7 @@ namespace MyQuickStart.Class
 
             public static bool ReadBool(string section, string key, bool defaultValue)
             {
-                bool value;
-                return bool.TryParse(Ini.Read(section, key, "", 50000), out value) ? value : defaultValue;
+                return Ini.ReadBool(section, key, defaultValue);
             }
 
             public static void WriteBool(string section, string key, bool value)
@@ -114,6 +112,13 @@ namespace MyQuickStart.Class
                     string value = index < 0 ? defaultValue : lines[index].Substring(lines[index].IndexOf('=') + 1);
                     return value.Length >= size ? value.Substring(0, size - 1) : value;
                 }
+            }
+
+            /// <summary>A "True" or "False" value; the default for a missing or other one.</summary>
+            public bool ReadBool(string section, string key, bool defaultValue)
+            {
+                bool value;
+                return bool.TryParse(Read(section, key, "", 50000), out value) ? value : defaultValue;
             }
 
             public void Write(string section, string key, string value)
@@ -209,7 +214,7 @@ namespace MyQuickStart.Class
             return shortcut;
         }
         [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
-        private static extern IntPtr ShellExecute(IntPtr hwnd, string operation, string file, string parameters, string directory, int showCmd);
+        internal static extern IntPtr ShellExecute(IntPtr hwnd, string operation, string file, string parameters, string directory, int showCmd);
 
         /// <summary>
         /// Starts the file through the shell's runas verb, which asks for the administrator's rights.

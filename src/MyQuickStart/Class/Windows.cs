@@ -80,12 +80,9 @@ namespace MyQuickStart.Class
     /// </summary>
     public static class Win7Taskbar
     {
-        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
-        private static extern IntPtr ShellExecute(IntPtr hwnd, string operation, string file, string parameters, string directory, int showCmd);
-
         public static void LockApp(bool lockApp, string path)
         {
-            ShellExecute(IntPtr.Zero, lockApp ? "taskbarpin" : "taskbarunpin", path, null, null, 0);
+            Share.ShellExecute(IntPtr.Zero, lockApp ? "taskbarpin" : "taskbarunpin", path, null, null, 0);
         }
     }
 }
