@@ -7,5 +7,7 @@ top=$(dirname "$STUBS")
 dotnet build -c Release "$top/src/MyQuickStart/MyQuickStart.csproj" -o "$top/run/app" >/dev/null
 cp "$STUBS/MyQuickStart.exe.config" "$top/run/app/"
 cd "$top/run/app"
+# HKEY_CURRENT_USER of Mono's registry is $HOME/.mono/registry: the stand-in user's (after the build, which needs the real home).
+export HOME=$WINSTUB_ROOT/Users/user
 if [ -n "$DISPLAY" ]; then (openbox &) 2>/dev/null; sleep 1; exec mono MyQuickStart.exe; fi
 exec xvfb-run -a -s "-screen 0 1280x800x24" bash -c "openbox & sleep 1; exec mono MyQuickStart.exe"

@@ -7,10 +7,13 @@ rm -rf "$WINSTUB_ROOT"
 source "$top/stubs/env.sh"
 # Each panel watches its folders with inotify instances, and the tests start many panels in one process.
 if [ -w /proc/sys/fs/inotify/max_user_instances ] && [ "$(cat /proc/sys/fs/inotify/max_user_instances)" -lt 1024 ]; then echo 1024 > /proc/sys/fs/inotify/max_user_instances; fi
-dotnet build -nologo -v q "$top/tests/MyQuickStart.Tests/MyQuickStart.Tests.csproj" -o "$top/run/tests"
+# Release, as stubs/start.sh builds the program that users run.
+dotnet build -c Release -nologo -v q "$top/tests/MyQuickStart.Tests/MyQuickStart.Tests.csproj" -o "$top/run/tests"
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)
 cp -r "$runner"/. "$top/run/tests/"
 cp "$top/stubs/MyQuickStart.exe.config" "$top/run/tests/"
+# HKEY_CURRENT_USER of Mono's registry is $HOME/.mono/registry: the stand-in user's, for the runner and the programs it starts.
+export HOME=$WINSTUB_ROOT/Users/user
 cd "$top/run/tests"
 timeout 1800 xvfb-run -a -s "-screen 0 1280x800x24" bash -c 'openbox & sleep 1; mono xunit.console.exe MyQuickStart.Tests.dll -parallel none "$@"' tests "$@" | tee "$top/run/tests.log"
 # The runner's summary decides: a run that ended without one failed.

@@ -47,8 +47,8 @@ namespace MyQuickStart.Tests
                     Host.CopyProgram("[Update]", "VersionUrl=" + server.Address + "older.txt"),
                     Host.CopyProgram("[Update]", "VersionUrl=" + server.Address + "none.txt")
                 };
-                int windows = Host.RunDisplay(string.Concat(programs.Select(p => "(cd " + p + " && mono MyQuickStart.exe) & ")) +
-                    "sleep 40; n=$(wmctrl -l | wc -l); pkill -f \"^mono MyQuickStart.exe\"; exit $n", Host.AppDir);
+                int windows = Host.RunDisplay(string.Concat(programs.Select(p => "(cd " + p + " && exec mono MyQuickStart.exe) & apps=\"$apps $!\"; ")) +
+                    "sleep 40; n=$(wmctrl -l | wc -l); kill $apps; exit $n", Host.AppDir);
                 Assert.Equal(3, windows);
                 foreach (string program in programs) Directory.Delete(program, true);
             }
@@ -64,12 +64,13 @@ namespace MyQuickStart.Tests
                 server.Put("MyQuickStart.exe", File.ReadAllBytes(Path.Combine(Host.AppDir, "MyQuickStart.exe")));
                 Host.Set("Update", "VersionUrl", server.Address + "Version.txt");
                 Host.Set("Update", "ProgramUrl", server.Address + "MyQuickStart.exe");
+                // The new version is started by the old one: it is ended as the program of this test's display.
                 int exit = Host.RunProgram(
                     "for i in $(seq 250); do [ $(wmctrl -l | wc -l) -ge 2 ] && break; sleep 0.2; done; " +
                     "wmctrl -i -a $(wmctrl -l | grep -v QuickStart | head -1 | cut -d\" \" -f1); sleep 1; xdotool key Tab; xdotool key Return; " +
                     "for i in $(seq 100); do [ -e MyQuickStart.exe.old ] && break; sleep 0.2; done; " +
                     "for i in $(seq 150); do [ -e MyQuickStart.exe.old ] || break; sleep 0.2; done; " +
-                    "pkill -f \"mono .*MyQuickStart.exe$\"");
+                    "for p in $(pgrep mono); do grep -qxz DISPLAY=$DISPLAY /proc/$p/environ && kill $p; done");
                 Assert.Equal(0, exit);
                 Assert.False(File.Exists(Path.Combine(Host.AppDir, "MyQuickStart.exe.old")));
                 Assert.Equal(File.ReadAllBytes(Path.Combine(server.Folder, "MyQuickStart.exe")), File.ReadAllBytes(Path.Combine(Host.AppDir, "MyQuickStart.exe")));
