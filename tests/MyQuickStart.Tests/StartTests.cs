@@ -112,6 +112,8 @@ namespace MyQuickStart.Tests
             Host.Link(Path.Combine(Host.System32, "calc.exe"), Path.Combine(Host.UserPrograms, "Tools"), "Sums");
             Assert.True(Host.Pump(() => Names(panel).Contains("Sums"), 10000));
             Assert.DoesNotContain("Uninstall Calc", Names(panel));
+            ListView list = Host.Field<ListView>(panel, "lvwQuickStart");
+            Assert.True(list.Visible && list.Height > 0);
             Host.End(panel);
         }
 

@@ -700,10 +700,10 @@ namespace MyQuickStart.Frm
                                     item3.SubItems[3].Text = ((int.Parse(item3.SubItems[3].Text)) - 1).ToString(CultureInfo.InvariantCulture);
                                 }
                             }
-                            // Allows 23 pixels (0x17) per item, capped at the form's maximum
-                            // height; for example, 10 items give 230.
+                            // Allows 23 pixels (0x17) per item, capped at the list's designed
+                            // height of 414; for example, 10 items give 230.
                             int num11 = this.lvwQuickStart.Items.Count * 0x17;
-                            this.lvwQuickStart.Height = (num11 > this.MaximumSize.Height) ? this.MaximumSize.Height : num11;
+                            this.lvwQuickStart.Height = (num11 > 414) ? 414 : num11;
                         }
                         this.quickStartInitialization = false;
                     }

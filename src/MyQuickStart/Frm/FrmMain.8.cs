@@ -75,27 +75,43 @@ namespace MyQuickStart.Frm
         /// <summary>
         /// Builds 「开始」菜单 from the Start-menu folders (the common one and the user's, as
         /// SearchApp finds them): a submenu for each folder, the two trees joined where their
-        /// folders share a path, and an item for each shortcut. It runs off the UI thread and hands
-        /// the finished menu over to it.
+        /// folders share a path, and an item for each shortcut. The folders are walked off the UI
+        /// thread; the menu items are made on it, where they can be painted.
         /// </summary>
         private void StartMenuItem()
         {
             lock (startMenuLock)
             {
-                var menus = new Dictionary<string, ToolStripMenuItem>();
-                var top = new List<ToolStripMenuItem>();
+                var entries = new List<Tuple<string, string, bool>>();
                 foreach (int csidl in new[] { 0x16, 11 })
                 {
                     var folder = new StringBuilder(260);
                     SHGetFolderPath(IntPtr.Zero, csidl, IntPtr.Zero, 0, folder);
                     if (Directory.Exists(folder.ToString()))
                     {
-                        AddStartMenuFolder(folder.ToString(), "", top.Add, menus);
+                        AddStartMenuFolder(folder.ToString(), "", entries);
                     }
                 }
                 if (IsDisposed || !IsHandleCreated) return;
                 Invoke(new Share.CrossDelegate(delegate
                 {
+                    var menus = new Dictionary<string, ToolStripMenuItem>();
+                    var top = new List<ToolStripMenuItem>();
+                    foreach (var entry in entries)
+                    {
+                        Action<ToolStripMenuItem> add = entry.Item1 == "" ? top.Add : m => menus[entry.Item1].DropDownItems.Add(m);
+                        if (entry.Item3 && !menus.ContainsKey(entry.Item2))
+                        {
+                            menus[entry.Item2] = new ToolStripMenuItem(Path.GetFileName(entry.Item2));
+                            add(menus[entry.Item2]);
+                        }
+                        else if (!entry.Item3)
+                        {
+                            var shortcut = new ToolStripMenuItem(Path.GetFileNameWithoutExtension(entry.Item2)) { Tag = entry.Item2 };
+                            shortcut.Click += StartMenuShortcut_Click;
+                            add(shortcut);
+                        }
+                    }
                     UnShowMenu();
                     StartMenuList.Clear();
                     foreach (var pair in menus) StartMenuList[pair.Key] = pair.Value;
@@ -106,24 +122,21 @@ namespace MyQuickStart.Frm
             }
         }
 
-        private void AddStartMenuFolder(string folder, string relative, Action<ToolStripMenuItem> add, Dictionary<string, ToolStripMenuItem> menus)
+        /// <summary>
+        /// Walks one Start-menu folder: for each folder (true) and shortcut (false) under it, the key
+        /// of the folder it is in ("" at the top) and its own key or the shortcut's path.
+        /// </summary>
+        private void AddStartMenuFolder(string folder, string relative, List<Tuple<string, string, bool>> entries)
         {
             foreach (string sub in Directory.GetDirectories(folder).OrderBy(d => d))
             {
                 string key = Path.Combine(relative, Path.GetFileName(sub));
-                if (!menus.TryGetValue(key, out ToolStripMenuItem menu))
-                {
-                    menu = new ToolStripMenuItem(Path.GetFileName(sub));
-                    menus[key] = menu;
-                    add(menu);
-                }
-                AddStartMenuFolder(sub, key, m => menu.DropDownItems.Add(m), menus);
+                entries.Add(Tuple.Create(relative, key, true));
+                AddStartMenuFolder(sub, key, entries);
             }
             foreach (string link in Directory.GetFiles(folder, "*.lnk").OrderBy(f => f))
             {
-                var shortcut = new ToolStripMenuItem(Path.GetFileNameWithoutExtension(link)) { Tag = link };
-                shortcut.Click += StartMenuShortcut_Click;
-                add(shortcut);
+                entries.Add(Tuple.Create(relative, link, false));
             }
         }
 
