@@ -36,10 +36,7 @@ namespace RegisteredHotkey
          {
              //生成唯一热键ID
              int id = keyid++;
-             // Splitting on '+' always yields at least one element, so the else branch below is
-             // never taken. An empty string gives one empty part, which then reaches
-             // ConvertFromString.
-             string[] keysplits = hotkey.Split(new char[] { '+' });
+             string[] keysplits = hotkey.Split(new char[] { '+' }, StringSplitOptions.RemoveEmptyEntries);
              if (keysplits.Length > 0)
              {
                  KeysConverter k = new KeysConverter();

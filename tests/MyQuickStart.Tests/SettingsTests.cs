@@ -74,6 +74,8 @@ namespace MyQuickStart.Tests
             Assert.Equal("14", Share.WIniFiles.ReadString("QuickStartSet", "ProgramListFontSize", ""));
             Assert.Equal("LargeIcon", Share.WIniFiles.ReadString("QuickStartSet", "ProgramListMode", ""));
             Assert.Equal("False", Share.WIniFiles.ReadString("QuickStartSet", "UseSuperrun", ""));
+            Assert.Equal(ComboBoxStyle.DropDownList, Control<ComboBox>(settings, "VolumeBarHeight").DropDownStyle);
+            Assert.Equal("3", Share.WIniFiles.ReadString("SystemRelated", "VolumeBarHeight", ""));
             settings.Close();
             FrmMain.UseSuperrun = true;
             FrmMain.lvwQuickStartMouseClick = false;
@@ -112,6 +114,48 @@ namespace MyQuickStart.Tests
             Change(settings, "chkPowerOffEveryDaySwitchChk", "False");
             Change(settings, "TimePoint", "False");
             Assert.False(Host.Field<bool>(typeof(FrmMain), "PowerOffEveryDayStart"));
+            settings.Close();
+            Assert.Equal("21:30:00", Control<DateTimePicker>(Open(panel), "dtpPowerOffEveryDayValue").Value.ToString("HH:mm:ss"));
+            Open(panel).Close();
+            Host.End(panel);
+        }
+
+        [Fact]
+        public void TheDailyPowerOffSetByItsSwitchAndTimeRunsTheShownOperation()
+        {
+            Host.Reset();
+            var panel = Host.StartPanel();
+            FrmSet settings = Open(panel);
+            try
+            {
+                Change(settings, "chkPowerOffEveryDaySwitchChk", "True");
+                Change(settings, "radPowerOffWorkingDayChk", "True");
+                Change(settings, "radPowerOffEveryDayChk", "True");
+                Change(settings, "dtpPowerOffEveryDayValue", DateTime.Now.AddSeconds(3).ToString("HH:mm:ss"));
+                settings.Close();
+                Assert.True(Host.Pump(() => Host.Ran().Contains("Shutdown -s -t 00"), 90000));
+                Assert.Contains("[关机]", Application.OpenForms.OfType<FrmPowerOff>().Single().Text);
+                Application.OpenForms.OfType<FrmPowerOff>().Single().Dispose();
+            }
+            finally
+            {
+                Share.WIniFiles.WriteString("PowerOffEveryDay", "chkPowerOffEveryDaySwitchChk", "False");
+                FrmMain.PowerOffEveryDayInitialize();
+                Host.End(panel);
+            }
+        }
+
+        [Fact]
+        public void AnEmptyHotkeyShowsItsMessageAndTheProgramGoesOn()
+        {
+            Host.Reset();
+            var panel = Host.StartPanel();
+            FrmSet settings = Open(panel);
+            Change(settings, "chkSystemMuteHotKeyHotkey", "True");
+            Host.Answer(() => Change(settings, "txtSystemMuteHotKeyHotkey", ""));
+            Assert.Equal(":OK", Host.Messages.Single());
+            Assert.Single(Host.Ran(), l => l.StartsWith("RegisterHotKey"));
+            Assert.False(panel.IsDisposed);
             settings.Close();
             Host.End(panel);
         }

@@ -25,6 +25,9 @@ namespace MyQuickStart.Frm
         private readonly TabControl tabSections = new TabControl { Dock = DockStyle.Fill };
         private bool loading;
 
+        /// <summary>Each control's change handler: run when the window loads, it saves what is shown.</summary>
+        private readonly List<Action> shownValues = new List<Action>();
+
         /// <summary>What a setting is: its key, its label, the kind of control, its choices and default.</summary>
         private class Setting
         {
@@ -44,9 +47,9 @@ namespace MyQuickStart.Frm
             return new Setting { Key = key, Text = text, Kind = "check", Default = def, Apply = apply };
         }
 
-        private static Setting Radio(string key, string text, Action<FrmSet, string> apply = null)
+        private static Setting Radio(string key, string text, Action<FrmSet, string> apply = null, string def = "False")
         {
-            return new Setting { Key = key, Text = text, Kind = "radio", Default = "False", Apply = apply };
+            return new Setting { Key = key, Text = text, Kind = "radio", Default = def, Apply = apply };
         }
 
         private static Setting Choice(string key, string text, string[] choices, string def, Action<FrmSet, string> apply = null, bool fixedList = true)
@@ -106,7 +109,7 @@ namespace MyQuickStart.Frm
                 Check("chkTopmostVolumeTaskBar", "音量条置顶", VolumeBar),
                 Check("chkVolumeTaskBarColor", "音量条渐变色", VolumeBar),
                 Check("BackgroundVolumeTaskBar", "音量条置于底层", VolumeBar),
-                Choice("VolumeBarHeight", "音量条高度", new[] { "3", "5", "10", "20", "任务栏大小" }, "3", VolumeBar, false),
+                Choice("VolumeBarHeight", "音量条高度", new[] { "3", "5", "10", "20", "任务栏大小" }, "3", VolumeBar),
                 TextSetting("VolumeBarColor", "音量条颜色", "00FFFF", VolumeBar),
                 Check("chkShowFrmSystemVolumeToDesktop", "桌面音量", (f, v) => f.ShowVolumeToDesktop(On(v))),
                 Check("ScreenLockMute", "锁屏静音", (f, v) => { if (On(v)) ScreenLockLog.EnableScreenLockLog(); else ScreenLockLog.DisableScreenLockLog(); }),
@@ -135,7 +138,7 @@ namespace MyQuickStart.Frm
             {
                 Check("chkPowerOffEveryDaySwitchChk", "每天定时关机", PowerOff),
                 new Setting { Key = "dtpPowerOffEveryDayValue", Text = "时间", Kind = "time", Default = "23:00:00", Apply = PowerOff },
-                Radio("radPowerOffEveryDayChk", "每天", PowerOff),
+                Radio("radPowerOffEveryDayChk", "每天", PowerOff, "True"),
                 Radio("radPowerOffWorkingDayChk", "工作日", PowerOff),
                 Radio("radPowerOffWeekendChk", "周末", PowerOff),
                 Choice("PowerOffType", "操作", new[] { "关机", "重启", "注销" }, "关机", PowerOff),
@@ -162,32 +165,24 @@ namespace MyQuickStart.Frm
             foreach (var section in Sections)
             {
                 var page = new TabPage(section.Key) { AutoScroll = true };
-                var radios = new Panel { Location = new Point(230, 8), Size = new Size(200, 1), AutoSize = true };
                 int y = 10;
                 foreach (Setting setting in section.Value)
                 {
                     Control control = Build(section.Key, setting);
-                    if (setting.Kind == "radio")
-                    {
-                        control.Location = new Point(0, radios.Controls.Count * 26);
-                        radios.Controls.Add(control);
-                        continue;
-                    }
-                    if (!(control is CheckBox))
+                    if (!(control is ButtonBase))
                     {
                         page.Controls.Add(new Label { Text = setting.Text, Location = new Point(10, y + 3), AutoSize = true });
                     }
-                    control.Location = new Point(control is CheckBox ? 10 : 120, y);
+                    control.Location = new Point(control is ButtonBase ? 10 : 170, y);
                     page.Controls.Add(control);
                     y += 30;
-                }
-                if (radios.Controls.Count > 0)
-                {
-                    page.Controls.Add(radios);
                 }
                 tabSections.TabPages.Add(page);
             }
             loading = false;
+            // What the window shows is what is in effect: once the panel has handed over its
+            // callbacks, a key that has no value yet, or one the window cannot show, is saved as shown.
+            Load += (s, e) => shownValues.ForEach(save => save());
             FormClosed += FrmSet_FormClosed;
         }
 
@@ -202,8 +197,8 @@ namespace MyQuickStart.Frm
                 case "check":
                 case "radio":
                     ButtonBase button = setting.Kind == "check"
-                        ? (ButtonBase)new CheckBox { Checked = On(value), AutoSize = true }
-                        : new RadioButton { Checked = On(value), AutoSize = true };
+                        ? (ButtonBase)new CheckBox { Checked = On(value), AutoSize = true, Text = setting.Text }
+                        : new RadioButton { Checked = On(value), AutoSize = true, Text = setting.Text };
                     control = button;
                     changed = () => Changed(section, setting, (button is CheckBox c ? c.Checked : ((RadioButton)button).Checked).ToString());
                     if (button is CheckBox box) box.CheckedChanged += (s, e) => changed();
@@ -213,12 +208,14 @@ namespace MyQuickStart.Frm
                     DateTime time;
                     var picker = new DateTimePicker { Format = DateTimePickerFormat.Custom, CustomFormat = "HH:mm:ss", ShowUpDown = true, Width = 120 };
                     picker.Value = DateTime.Today.Add(DateTime.TryParse(value, out time) ? time.TimeOfDay : TimeSpan.Zero);
-                    picker.ValueChanged += (s, e) => Changed(section, setting, picker.Value.ToString("HH:mm:ss"));
+                    changed = () => Changed(section, setting, picker.Value.ToString("HH:mm:ss"));
+                    picker.ValueChanged += (s, e) => changed();
                     control = picker;
                     break;
                 case "text":
                     var text = new TextBox { Text = value, Width = 200 };
-                    text.Validated += (s, e) => Changed(section, setting, text.Text);
+                    changed = () => Changed(section, setting, text.Text);
+                    text.Validated += (s, e) => changed();
                     control = text;
                     break;
                 default:
@@ -226,13 +223,14 @@ namespace MyQuickStart.Frm
                     combo.Items.AddRange(setting.Choices);
                     if (setting.Kind == "list") combo.SelectedItem = setting.Choices.Contains(value) ? value : setting.Default;
                     else combo.Text = value;
-                    combo.SelectedIndexChanged += (s, e) => Changed(section, setting, combo.Text);
-                    if (setting.Kind == "combo") combo.Validated += (s, e) => Changed(section, setting, combo.Text);
+                    changed = () => Changed(section, setting, setting.Kind == "list" ? (string)combo.SelectedItem : combo.Text);
+                    combo.SelectedIndexChanged += (s, e) => changed();
+                    if (setting.Kind == "combo") combo.Validated += (s, e) => changed();
                     control = combo;
                     break;
             }
             control.Name = setting.Key;
-            control.Text = setting.Kind == "check" || setting.Kind == "radio" ? setting.Text : control.Text;
+            shownValues.Add(changed);
             return control;
         }
 
