@@ -164,7 +164,7 @@ namespace MyQuickStart.Frm
             loading = true;
             foreach (var section in Sections)
             {
-                var page = new TabPage(section.Key) { AutoScroll = true };
+                var page = new TabPage(section.Key) { AutoScroll = true, AutoScrollMargin = new Size(0, 10) };
                 int y = 10;
                 foreach (Setting setting in section.Value)
                 {
