@@ -86,14 +86,15 @@ namespace MyQuickStart.Tests
             Host.Answer(() => Click(panel, "重命名ToolStripMenuItem_Click"), "Cancel", "ignored");
             Assert.Contains("资源管理器", Names(panel));
 
-            ListViewItem first = Host.Items(panel)[0];
-            Host.Call(panel, "lvwQuickStart_ItemDrag", panel, new ItemDragEventArgs(MouseButtons.Left, first));
-            Host.Items(panel).Remove(first);
-            Host.Items(panel).Add(first);
-            Host.Call(panel, "lvwQuickStart_MouseUp", panel, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            // The last item dragged onto the first, through the list's events.
+            var list = Host.Field<ListView>(panel, "lvwQuickStart");
+            string[] before = Names(panel);
+            System.Drawing.Rectangle first = Host.Items(panel)[0].Bounds;
+            Host.Call(list, "OnItemDrag", new ItemDragEventArgs(MouseButtons.Left, Host.Items(panel)[before.Length - 1]));
+            Host.Call(list, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, first.X + 5, first.Y + first.Height / 2, 0));
 
             string[] names = Names(panel);
-            Assert.Equal(names.Last(), first.Text);
+            Assert.Equal(new[] { before.Last() }.Concat(before.Take(before.Length - 1)), names);
             Assert.Equal(names, Restart(ref panel));
             Host.End(panel);
         }

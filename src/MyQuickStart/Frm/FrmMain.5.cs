@@ -288,6 +288,8 @@ namespace MyQuickStart.Frm
         #region 快速拖动程序处理
         //是否拖动项
         private bool lvwItemDra;
+        //被拖动的项
+        private ListViewItem lvwDragItem;
         /// <summary>
         /// 快速启动程序列表框选择改变
         /// </summary>
@@ -360,6 +362,14 @@ namespace MyQuickStart.Frm
             }
             else
             {
+                // The dragged item takes the place of the item under the pointer.
+                ListViewItem target = lvwQuickStart.GetItemAt(e.X, e.Y);
+                if (target != null && target != lvwDragItem)
+                {
+                    int index = target.Index;
+                    lvwQuickStart.Items.Remove(lvwDragItem);
+                    lvwQuickStart.Items.Insert(index, lvwDragItem);
+                }
                 UpDateQuickStartData();
                 //重新加载程序列表
                 ProgramListModeInitialization();
@@ -371,6 +381,7 @@ namespace MyQuickStart.Frm
         private void lvwQuickStart_ItemDrag(object sender, ItemDragEventArgs e)
         {
             lvwItemDra = true;
+            lvwDragItem = (ListViewItem)e.Item;
         }
         #endregion
         /// <summary>
