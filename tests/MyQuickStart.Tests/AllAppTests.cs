@@ -126,6 +126,17 @@ namespace MyQuickStart.Tests
             Host.Field<Button>(allApp, "btnRun").PerformClick();
             Assert.True(Host.Pump(() => Host.HostLog().Contains("calc \n"), 5000));
             Assert.Equal("calc", Share.AppHistory["calc"]);
+
+            // A console command, then the same again from the history.
+            var box = Host.Field<ComboBox>(allApp, "cboRun");
+            box.Text = "echo allapp-77";
+            Host.Field<Button>(allApp, "btnRun").PerformClick();
+            Assert.True(Host.Pump(() => Application.OpenForms.OfType<FrmCmdResult>().Any(), 5000));
+            Assert.Equal("[echo allapp-77]运行结果", Application.OpenForms.OfType<FrmCmdResult>().Single().Text);
+            box.SelectedItem = "echo allapp-77";
+            Host.Field<Button>(allApp, "btnRun").PerformClick();
+            Assert.True(Host.Pump(() => Host.Ran().Count(l => l == "cmd.exe echo allapp-77") == 2, 5000));
+            foreach (FrmCmdResult result in Application.OpenForms.OfType<FrmCmdResult>().ToList()) result.Dispose();
             End(allApp, panel);
         }
     }

@@ -103,10 +103,4 @@ namespace MyQuickStart.Class
             return new[] { output, error };
         }
     }
-
-    public static class RunPath
-    {
-        /// <summary>"Win7" where the system folder holds the 64-bit programs.</summary>
-        public static string systemApp = Environment.Is64BitOperatingSystem ? "Win7" : "";
-    }
 }

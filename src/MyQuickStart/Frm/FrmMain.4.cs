@@ -274,10 +274,6 @@ namespace MyQuickStart.Frm
                                 {
                                     threadStart = delegate
                                     {
-                                        // The fallback path is built from the system folder chosen
-                                        // by RunPath.systemApp, with the typed text appended.
-                                        str = String.Format("{0}.exe", (RunPath.systemApp == "Win7" ? Environment.SystemDirectory : Environment.GetFolderPath(Environment.SpecialFolder.SystemX86))) + "\\" + str;
-
                                         string[] str1 = ComProcess.CmdRunApp(path);
                                         InvokeLoadName(str, comboBox, str1[0], str1[1]);
 
