@@ -119,6 +119,7 @@ namespace MyQuickStart.Tests
             Share.WIniFiles.WriteString("TimePoint", "checkBoxTimeSound", "True");
             Host.Call(chime, "TimeModer", "09");
             Assert.Contains("\\Background\\Ring.wav\"", Host.HostLog());
+            Assert.True(File.Exists(Path.Combine(Host.AppDir, "Background", "Ring.wav")));
             Host.Reset();
             Host.Call(chime, "TimeModer", "09");
             Assert.Equal("", Host.HostLog());
