@@ -41,6 +41,9 @@ namespace RunCmd
                 p.WaitForExit(500);
                 System.IO.StreamReader output=p.StandardOutput;
                 System.IO.StreamReader error = p.StandardError;
+                // stderr is read alongside stdout, so a command that fills the stderr pipe cannot
+                // block while stdout is read to its end.
+                var errorRead = error.ReadToEndAsync();
                 string cmdout = output.ReadToEnd().Trim();
                 // If the echoed command cannot be found, the result is an empty string and
                 // CmdError stays false.
@@ -56,9 +59,9 @@ namespace RunCmd
                     cmdout = cmdout.Substring(index, cmdout.Length - index - tempstr.Length).Trim();
                     if (cmdout == string.Empty)
                     {
-                        // stderr is read only when stdout gave nothing after trimming. CmdError is
-                        // set only in that case.
-                        cmdout = error.ReadToEnd().Trim();
+                        // With no output, the error output is the result. Any error output sets
+                        // CmdError.
+                        cmdout = errorRead.Result.Trim();
                         if (cmdout != string.Empty)
                         {
                             CmdError = true;
@@ -67,6 +70,12 @@ namespace RunCmd
                     }
                     else
                     {
+                        // Error output after some output follows it in the result.
+                        if (errorRead.Result.Trim() != string.Empty)
+                        {
+                            CmdError = true;
+                            cmdout += Environment.NewLine + errorRead.Result.Trim();
+                        }
                         return cmdout;
                     }
                 }
@@ -78,7 +87,8 @@ namespace RunCmd
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
-                // Exceptions come back as the message text, and CmdError is not set.
+                // Exceptions come back as the message text, with CmdError set.
+                CmdError = true;
                 return e.Message;
             }
             finally
@@ -114,6 +124,7 @@ namespace RunCmd
                 p.WaitForExit(500);
                 System.IO.StreamReader output = p.StandardOutput;
                 System.IO.StreamReader error = p.StandardError;
+                var errorRead = error.ReadToEndAsync();
                 string cmdout = output.ReadToEnd().Trim();
                 if (cmdout.IndexOf(command) != -1)
                 {
@@ -125,12 +136,13 @@ namespace RunCmd
 
                 // In this overload stderr is always read. If the echo is missing, the whole
                 // trimmed stdout is returned unchanged.
-                errorStr = error.ReadToEnd().Trim();
+                errorStr = errorRead.Result.Trim();
                 return cmdout;
             }
             catch (Exception e)
             {
                 MessageBox.Show(e.Message);
+                errorStr = e.Message;
                 return e.Message;
             }
             finally

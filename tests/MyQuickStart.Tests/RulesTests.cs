@@ -3,6 +3,7 @@ using System.Collections;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using MyQuickStart.Class;
 using Xunit;
@@ -105,6 +106,17 @@ namespace MyQuickStart.Tests
             string error;
             Assert.Equal("", RunCmd.Cmd.RunCmd("nosuchcommand", Application.StartupPath, out error));
             Assert.Contains("not found", error);
+            Assert.Equal("out" + Environment.NewLine + "err", cmd.RunCmd("echo out; echo err >&2", Application.StartupPath));
+            Assert.True(cmd.CmdError);
+
+            // More error output than a pipe holds: both forms still return it whole.
+            string flood = "head -c 100000 /dev/zero | tr '\\0' e >&2";
+            var instance = Task.Run(() => cmd.RunCmd(flood, Application.StartupPath));
+            Assert.True(instance.Wait(20000), "the instance form returns");
+            Assert.Equal(100000, instance.Result.Length);
+            var shared = Task.Run(() => { RunCmd.Cmd.RunCmd(flood, Application.StartupPath, out string floodError); return floodError; });
+            Assert.True(shared.Wait(20000), "the static form returns");
+            Assert.Equal(100000, shared.Result.Length);
         }
 
         [Fact]
