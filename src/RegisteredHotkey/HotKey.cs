@@ -62,17 +62,17 @@ namespace RegisteredHotkey
                  {
                      int fsModifiers0 = getkeycode(keysplits[0]);
                      int fsModifiers1 = getkeycode(keysplits[1]);
-                     // The flags are summed, not OR-ed. This is only correct because the two names
-                     // map to different bits. "Ctrl+Control+K" gives 0x2 + 0x2 = 0x4, which is
-                     // Shift.
-                     modifier = fsModifiers0 + fsModifiers1;
-                     // Any string with four or more parts falls to the else branch. There only the
-                     // first part is used as the key and every modifier is dropped.
+                     // The flags are OR-ed, so two names of the same key ("Ctrl+Control+K") give
+                     // that key's flag once.
+                     modifier = fsModifiers0 | fsModifiers1;
                      key = (Keys)k.ConvertFromString(keysplits[2]);
                  }
                  else
                  {
-                     key = (Keys)k.ConvertFromString(keysplits[0]);
+                     // A single key, or three modifiers and a key: every part before the last
+                     // is a modifier.
+                     for (int i = 0; i < keysplits.Length - 1; i++) modifier |= getkeycode(keysplits[i]);
+                     key = (Keys)k.ConvertFromString(keysplits[keysplits.Length - 1]);
                  }
                  // The id was just taken from keyid++, so it has never been registered here. This
                  // unregister call fails quietly and changes nothing.
