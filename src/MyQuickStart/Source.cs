@@ -35,7 +35,7 @@ namespace MyQuickStart
                             brush.WrapMode = System.Drawing.Drawing2D.WrapMode.Tile;
                             using (Graphics g = Graphics.FromImage(TargetBmp))
                             {
-                                g.FillRectangle(brush, new Rectangle(0, 0, TargetBmp.Width - 1, TargetBmp.Height - 1));
+                                g.FillRectangle(brush, new Rectangle(0, 0, TargetBmp.Width, TargetBmp.Height));
                             }
                         }
                         break;
@@ -237,7 +237,9 @@ namespace AeroRainbow
                                 if (!_dt.Equals(dtWalppaper))
                                 {
                                     var oImage = new Bitmap(_path);
-                                    Bitmap _wp = new Bitmap(oImage.GetThumbnailImage(32, 32, new Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero));
+                                    Bitmap _wp;
+                                    using (Image thumbnail = oImage.GetThumbnailImage(32, 32, new Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero))
+                                        _wp = new Bitmap(thumbnail);
                                     oImage.Dispose();
                                     int R = 0, G = 0, B = 0, Count = 0;
 
@@ -299,7 +301,8 @@ namespace AeroRainbow
                                     var _oImg = CaptureActiveWindow(_handle);
                                     Bitmap _wp;
                                     if (!lWindowIconColor)
-                                        _wp = new Bitmap(_oImg.GetThumbnailImage(32, 32, new Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero));
+                                        using (Image thumbnail = _oImg.GetThumbnailImage(32, 32, new Image.GetThumbnailImageAbort(ThumbnailCallback), IntPtr.Zero))
+                                            _wp = new Bitmap(thumbnail);
                                     else
                                         _wp = new Bitmap(_oImg);
 

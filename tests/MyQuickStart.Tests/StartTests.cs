@@ -51,6 +51,23 @@ namespace MyQuickStart.Tests
             Host.End(again);
         }
 
+        [Fact]
+        public void AFirstStartWithoutAQuickLaunchFolderStillScans()
+        {
+            Host.Reset();
+            string quickLaunch = Path.Combine(Host.Root, "Users/user/AppData/Roaming/Microsoft/Internet Explorer/Quick Launch");
+            Directory.Delete(quickLaunch, true);
+            try
+            {
+                Assert.Equal(-1, Host.RunProgram("true"));
+            }
+            finally
+            {
+                Directory.CreateDirectory(quickLaunch);
+            }
+            Assert.Equal("True", Share.WriteData.ReadString("Initialization", "Complete", ""));
+        }
+
         private static ListViewItem Select(Frm.FrmMain panel, string name)
         {
             ListViewItem item = Host.Items(panel).Cast<ListViewItem>().First(i => i.Text == name);

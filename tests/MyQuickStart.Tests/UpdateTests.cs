@@ -41,15 +41,17 @@ namespace MyQuickStart.Tests
             {
                 server.Put("same.txt", "1.0.0.0\r\nsame");
                 server.Put("older.txt", "0.9.9.9\r\nolder");
+                server.Put("empty.txt", "");
                 string[] programs =
                 {
                     Host.CopyProgram("[Update]", "VersionUrl=" + server.Address + "same.txt"),
                     Host.CopyProgram("[Update]", "VersionUrl=" + server.Address + "older.txt"),
-                    Host.CopyProgram("[Update]", "VersionUrl=" + server.Address + "none.txt")
+                    Host.CopyProgram("[Update]", "VersionUrl=" + server.Address + "none.txt"),
+                    Host.CopyProgram("[Update]", "VersionUrl=" + server.Address + "empty.txt")
                 };
                 int windows = Host.RunDisplay(string.Concat(programs.Select(p => "(cd " + p + " && exec mono MyQuickStart.exe) & apps=\"$apps $!\"; ")) +
                     "sleep 40; n=$(wmctrl -l | wc -l); kill $apps; exit $n", Host.AppDir);
-                Assert.Equal(3, windows);
+                Assert.Equal(4, windows);
                 foreach (string program in programs) Directory.Delete(program, true);
             }
         }
@@ -60,7 +62,8 @@ namespace MyQuickStart.Tests
             Host.Reset();
             using (var server = new Server())
             {
-                server.Put("Version.txt", "9.9.9.9\r\nnew");
+                // Fewer digits than 1.0.0.0, and newer.
+                server.Put("Version.txt", "10.0\r\nnew");
                 server.Put("MyQuickStart.exe", File.ReadAllBytes(Path.Combine(Host.AppDir, "MyQuickStart.exe")));
                 Host.Set("Update", "VersionUrl", server.Address + "Version.txt");
                 Host.Set("Update", "ProgramUrl", server.Address + "MyQuickStart.exe");

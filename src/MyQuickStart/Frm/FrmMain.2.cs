@@ -76,7 +76,9 @@ namespace MyQuickStart.Frm
                 // and it is centred so it lines up with the form behind it.
                 Bitmap dest = new Bitmap(this.Bit2.Width - (this.lvwQuickStart.Location.X * 2), this.Bit2.Height - (this.lvwQuickStart.Location.Y * 2));
                 mode.Image_FillRect(this.Bit2, dest, pictrueMode.FillMode.Center);
+                Image oldBackground = this.lvwQuickStart.BackgroundImage;
                 this.lvwQuickStart.BackgroundImage = dest;
+                oldBackground?.Dispose();
                 this.lvwQuickStart.BackgroundImageTiled = true;
                 // Samples one fixed pixel as the shutdown button's hover colour. Bit2 must be at
                 // least 251 by 431 pixels or GetPixel throws.
@@ -130,8 +132,9 @@ namespace MyQuickStart.Frm
                         int left = workingArea.Left;
                         workingArea = Screen.PrimaryScreen.WorkingArea;
                         int top = workingArea.Bottom - this.BackgrandHeight;
-                        Image myImage = PaintMyDesktop.Paint();
-                        this.Bit2 = new Bitmap(Class.Share.GetPartOfImage(myImage, this.BackgrandWidth, this.BackgrandHeight, left, top));
+                        using (Image myImage = PaintMyDesktop.Paint())
+                        using (Image part = Class.Share.GetPartOfImage(myImage, this.BackgrandWidth, this.BackgrandHeight, left, top))
+                            this.Bit2 = new Bitmap(part);
                     }
                     else
                     {
@@ -143,13 +146,16 @@ namespace MyQuickStart.Frm
                     // options are on, the colour covers the wallpaper.
                     if (flag)
                     {
-                        Brush brush = new SolidBrush(Class.Share.RefreshColors());
-                        Graphics.FromImage(this.Bit2).FillRectangle(brush, 0, 0, this.Bit2.Width, this.Bit2.Height);
+                        using (Brush brush = new SolidBrush(Class.Share.RefreshColors()))
+                        using (Graphics graphics = Graphics.FromImage(this.Bit2))
+                            graphics.FillRectangle(brush, 0, 0, this.Bit2.Width, this.Bit2.Height);
                     }
                     Image = this.Bit2;
                     Bitmap bitmap3 = new Bitmap(this.Bit2.Width - (this.lvwQuickStart.Location.X * 2), this.Bit2.Height - (this.lvwQuickStart.Location.Y * 2));
                     mode.Image_FillRect(this.Bit2, bitmap3, pictrueMode.FillMode.Center);
+                    Image oldBackground = this.lvwQuickStart.BackgroundImage;
                     this.lvwQuickStart.BackgroundImage = bitmap3;
+                    oldBackground?.Dispose();
                     this.lvwQuickStart.BackgroundImageTiled = true;
                     this.btnPixelColor = this.Bit2.GetPixel(250, 430);
                     base.Refresh();
@@ -202,12 +208,14 @@ namespace MyQuickStart.Frm
                         if (PaintMyDesktop.IsSameImage(this._oldImage, image2))
                         {
                             this._oldWallpaperPathTime = lastWriteTime;
+                            this._oldImage?.Dispose();
                             this._oldImage = image2;
                         }
                         else
                         {
                             this.AutoSkinColorOrBackground();
                             this._oldWallpaperPathTime = lastWriteTime;
+                            this._oldImage?.Dispose();
                             this._oldImage = image2;
                         }
                     }
@@ -250,12 +258,12 @@ namespace MyQuickStart.Frm
                 // 10000 ms, so an unresponsive server delays the caller by about ten seconds
                 // before the call gives up.
                 request.Timeout = 0x2710;
-                WebResponse response = request.GetResponse();
+                using WebResponse response = request.GetResponse();
                 Stream responseStream = response.GetResponseStream();
                 Encoding encoding = Encoding.GetEncoding("GB2312");
                 if (responseStream != null)
                 {
-                    StreamReader reader = new StreamReader(responseStream, encoding);
+                    using StreamReader reader = new StreamReader(responseStream, encoding);
                     string item = null;
                     while ((item = reader.ReadLine()) != null)
                     {
@@ -282,7 +290,7 @@ namespace MyQuickStart.Frm
             Thread.Sleep(0x7530);
             string baseurl = WIniFiles.ReadString("Update", "VersionUrl", "http://updates.example/config/Version.txt");
             ArrayList list = GetSource(baseurl);
-            if (list != null)
+            if (list != null && list.Count > 0)
             {
                 Description = "";
                 NewVersion = list[0].ToString().Trim();
@@ -292,7 +300,8 @@ namespace MyQuickStart.Frm
                 }
                 FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(Application.ExecutablePath);
                 string str = versionInfo.FileVersion;
-                if (int.Parse(NewVersion.Replace(".", string.Empty)) > int.Parse(str.Replace(".", string.Empty)))
+                // The versions are compared part by part, so 10.0 is newer than 9.9.9.9.
+                if (Version.TryParse(NewVersion, out Version newVersion) && newVersion > new Version(str))
                 {
                     if (cf == null)
                     {
@@ -510,10 +519,14 @@ namespace MyQuickStart.Frm
         {
             string fullPath = e.FullPath;
             string item = Path.GetFileNameWithoutExtension(fullPath);
-            if (!this.updataListName.Contains(item))
+            // Watchers call this on pool threads, so the queue is locked as the timer locks it.
+            lock (this.updataList)
             {
-                this.updataListName.Add(item);
-                this.updataList.Add(fullPath);
+                if (!this.updataListName.Contains(item))
+                {
+                    this.updataListName.Add(item);
+                    this.updataList.Add(fullPath);
+                }
             }
         }
 
@@ -529,14 +542,17 @@ namespace MyQuickStart.Frm
 
         private void upataTime_Tick(object sender, EventArgs e)
         {
-            int count = this.updataList.Count;
-            if (count > 0)
+            string[] strArray;
+            lock (this.updataList)
             {
                 // The queue is copied and cleared before processing, so entries that watchers add
                 // meanwhile wait for the next tick.
-                string[] strArray = new string[count];
-                this.updataList.CopyTo(strArray);
+                strArray = this.updataList.ToArray();
                 this.updataList.Clear();
+            }
+            int count = strArray.Length;
+            if (count > 0)
+            {
                 foreach (string str in strArray)
                 {
                     this.WatcherAdd(str);
@@ -689,6 +705,8 @@ namespace MyQuickStart.Frm
                                     index++;
                                 }
                                 item.SubItems[3].Text = subItemInt.ToString(CultureInfo.InvariantCulture);
+                                // The item was added at the end above; it moves to its place.
+                                this.lvwQuickStart.Items.Remove(item);
                                 this.lvwQuickStart.Items.Insert(num5, item);
                                 this.lvwQuickStart.EnsureVisible(num5);
                                 // Every item after the insert point has its ordering number
@@ -913,6 +931,8 @@ namespace MyQuickStart.Frm
         /// </summary>
         private void GetShellLink(string fromDir)
         {
+            // A folder that does not exist, such as Quick Launch on newer systems, has nothing to walk.
+            if (!Directory.Exists(fromDir)) return;
             DirectoryInfo info = new DirectoryInfo(fromDir);
             try
             {

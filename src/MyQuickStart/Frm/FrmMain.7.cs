@@ -94,19 +94,20 @@ namespace MyQuickStart.Frm
         {
             // Fades in from 0 in 0.05 steps, 13 ms apart, so this has to run off the UI thread.
             // Invoke blocks, so setting the captured i to 20 at step 15 ends the loop after that
-            // pass: 16 passes, with the last jumping from 0.75 to full opacity.
+            // pass: 16 passes, with the last jumping from 0.75 to full opacity and refreshing the
+            // list.
             for (int i = 0; i <= 20; i++)
             {
                 Invoke(new System.Action(() =>
                                          {
                                              Opacity = 0.05 * i;
-                                             if (i == 20)
-                                                 lvwQuickStart.Refresh();
                                              if (i >= 15)
                                              {
                                                  Opacity = 1;
                                                  i = 20;
                                              }
+                                             if (i == 20)
+                                                 lvwQuickStart.Refresh();
                                          }));
 
                 Thread.Sleep(13);
@@ -197,11 +198,11 @@ namespace MyQuickStart.Frm
             BoDeactivate = false;
 
             Rectangle r = Screen.PrimaryScreen.WorkingArea;
-            int ScreenHeight = r.Bottom; //屏幕高度
+            int ScreenHeight = r.Height; //屏幕高度
 
             var ftime = new FrmDateAndTime();
-            // Full working-area height, because Bottom is measured from the top of the primary
-            // screen.
+            // The working area's height, so the panel ends at its bottom whichever side the
+            // taskbar is on.
             Size startMenuSize = new System.Drawing.Size(460, ScreenHeight);
             ftime.Size = startMenuSize;
             ftime.ShowInTaskbar = false;
