@@ -137,6 +137,13 @@ namespace MyQuickStart.Tests
             Host.Field<Button>(allApp, "btnRun").PerformClick();
             Assert.True(Host.Pump(() => Host.Ran().Count(l => l == "cmd.exe echo allapp-77") == 2, 5000));
             foreach (FrmCmdResult result in Application.OpenForms.OfType<FrmCmdResult>().ToList()) result.Dispose();
+
+            // A text with '=' that is not a history entry runs whole.
+            box.Text = "echo allapp=78";
+            Host.Field<Button>(allApp, "btnRun").PerformClick();
+            Assert.True(Host.Pump(() => Application.OpenForms.OfType<FrmCmdResult>().Any(), 5000));
+            Assert.Equal("allapp=78", Application.OpenForms.OfType<FrmCmdResult>().Single().Str);
+            Application.OpenForms.OfType<FrmCmdResult>().Single().Dispose();
             End(allApp, panel);
         }
     }

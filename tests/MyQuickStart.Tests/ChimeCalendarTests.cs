@@ -99,7 +99,24 @@ namespace MyQuickStart.Tests
             Assert.NotNull(chime.BackgroundImage);
             Host.Call(chime, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
             Assert.Contains("SendMessage WM_SYSCOMMAND " + 0xF012, Host.HostLog());
+            // One the user closes first is left alone when its time is up.
+            var closed = new FrmPoinTimeShow();
+            closed.Show();
+            closed.Close();
             Assert.True(Host.Pump(() => chime.IsDisposed, 20000));
+            Host.Pump(() => false, 1500);
+        }
+
+        [Fact]
+        public void OnTheHourTheVoiceFileOfThatHourIsPlayed()
+        {
+            Host.Reset();
+            string program = Host.CopyProgram("[TimePoint]", "TimePoint=True", "checkBoxTimeHumanSound=True");
+            Directory.CreateDirectory(Path.Combine(program, "Background", "TimeBar"));
+            File.WriteAllText(Path.Combine(program, "Background", "TimeBar", "9.mp3"), "");
+            Host.RunDisplay("FAKETIME_DONT_FAKE_MONOTONIC=1 faketime -f \"@2026-12-13 08:59:40\" mono MyQuickStart.exe & app=$!; sleep 30; kill $app", program);
+            Assert.Contains("\\Background\\TimeBar\\9.mp3\"", Host.HostLog());
+            Directory.Delete(program, true);
         }
 
         [Fact]
@@ -108,20 +125,20 @@ namespace MyQuickStart.Tests
             Host.Reset();
             string timeBar = Path.Combine(Host.AppDir, "Background", "TimeBar");
             Directory.CreateDirectory(timeBar);
-            File.WriteAllText(Path.Combine(timeBar, "09.mp3"), "");
+            File.WriteAllText(Path.Combine(timeBar, "9.mp3"), "");
             var chime = new FrmPoinTimeShow();
             Share.WIniFiles.WriteString("TimePoint", "checkBoxTimeHumanSound", "True");
-            Host.Call(chime, "TimeModer", "09");
-            Assert.Contains("mciSendString open \"" + Host.AppDir.TrimEnd('/') + "\\Background\\TimeBar\\09.mp3\"", Host.HostLog());
+            Host.Call(chime, "TimeModer", "9");
+            Assert.Contains("mciSendString open \"" + Host.AppDir.TrimEnd('/') + "\\Background\\TimeBar\\9.mp3\"", Host.HostLog());
             Assert.Contains("mciSendString play media", Host.HostLog());
             Host.Reset();
             Share.WIniFiles.WriteString("TimePoint", "checkBoxTimeHumanSound", "False");
             Share.WIniFiles.WriteString("TimePoint", "checkBoxTimeSound", "True");
-            Host.Call(chime, "TimeModer", "09");
+            Host.Call(chime, "TimeModer", "9");
             Assert.Contains("\\Background\\Ring.wav\"", Host.HostLog());
             Assert.True(File.Exists(Path.Combine(Host.AppDir, "Background", "Ring.wav")));
             Host.Reset();
-            Host.Call(chime, "TimeModer", "09");
+            Host.Call(chime, "TimeModer", "9");
             Assert.Equal("", Host.HostLog());
             chime.Dispose();
             Directory.Delete(timeBar, true);

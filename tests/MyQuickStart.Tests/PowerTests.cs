@@ -146,9 +146,18 @@ namespace MyQuickStart.Tests
             Schedule("radPowerOffWeekendChk", at, todayText, todayText);
             tick();
             Assert.True(Countdown() == null, "step 4");
+            // Set on a skipped day, the rule runs its own type when a working day comes.
+            Schedule("radPowerOffWorkingDayChk", at, other, other2, "注销");
+            foreach (string day in new[] { "WorkingDayStart", "WorkingDayEnd" })
+            {
+                typeof(FrmMain).GetField(day, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, todayText);
+            }
+            tick();
+            Assert.True(Host.Pump(() => Countdown() != null && Countdown().Text.EndsWith("[注销]"), 3000), "step 5");
+            Countdown().Dispose();
             Schedule("radPowerOffEveryDayChk", at.AddSeconds(1));
             tick();
-            Assert.True(Countdown() == null, "step 5");
+            Assert.True(Countdown() == null, "step 6");
             Share.WIniFiles.WriteString("PowerOffEveryDay", "chkPowerOffEveryDaySwitchChk", "False");
             FrmMain.PowerOffEveryDayInitialize();
             panel.Dispose();

@@ -53,6 +53,20 @@ namespace MyQuickStart.Tests
                 Host.Answer(() => Host.Call(panel, "lblSkinSet_Click", panel, EventArgs.Empty), "Cancel");
                 Assert.Equal(Color.Red.ToArgb(), Pixel(10, 10));
                 Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(kept));
+
+                // Without a Background folder the picture is kept in a new one.
+                string background = Path.GetDirectoryName(kept);
+                Directory.Move(background, background + ".away");
+                try
+                {
+                    Host.Answer(() => Host.Call(panel, "lblSkinSet_Click", panel, EventArgs.Empty), "Open", picture);
+                    Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(kept));
+                }
+                finally
+                {
+                    if (Directory.Exists(background)) Directory.Delete(background, true);
+                    Directory.Move(background + ".away", background);
+                }
             }
             finally
             {

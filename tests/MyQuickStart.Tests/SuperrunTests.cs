@@ -88,6 +88,12 @@ namespace MyQuickStart.Tests
             Assert.Equal("superrun-output", result.Str);
             Assert.Equal("[echo superrun-output]运行结果", result.Text);
             result.Dispose();
+            // A text with '=' that is not a history entry runs whole.
+            Run(OpenSuperrun(panel), "echo superrun=output");
+            Assert.True(Host.Pump(() => Application.OpenForms.OfType<FrmCmdResult>().Any(), 5000));
+            result = Application.OpenForms.OfType<FrmCmdResult>().Single();
+            Assert.Equal("superrun=output", result.Str);
+            result.Dispose();
             Host.Answer(() =>
             {
                 superRun.OpenApp("nosuchtool", Host.Field<ComboBox>(superRun, "cboSuperrun"));

@@ -68,6 +68,13 @@ namespace MyQuickStart.Tests
             height("3", "");
             Assert.Empty(Host.Field<ColorBar.ColorBar>(bar, "VolumeBar").ColorList);
             Assert.Equal(ColorBar.ColorBar.BarStyle.Gradient, Host.Field<ColorBar.ColorBar>(bar, "VolumeBar").Style);
+
+            // Beside a taskbar on the left, the bar runs the form's new height at once.
+            var position = typeof(FrmSystemVolumeTaskBar).GetField("tskbrPos", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            position.SetValue(bar, Enum.Parse(position.FieldType, "Left"));
+            height("3", "");
+            Assert.Equal(Screen.PrimaryScreen.Bounds.Height + 2, bar.Height);
+            Assert.Equal(bar.Height, Host.Field<ColorBar.ColorBar>(bar, "VolumeBar").Height);
             bar.Dispose();
         }
 

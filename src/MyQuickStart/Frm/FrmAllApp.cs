@@ -139,23 +139,22 @@ namespace MyQuickStart.Frm
                                     // window handle is gone, for example when the form closes
                                     // during loading; the catch swallows that, and the loop goes
                                     // on.
+                                    // The DataTable row is added there too, on the thread where
+                                    // txtFilter_TextChanged reads the table. Filtering before
+                                    // loading ends sees only the rows added so far.
                                     this.BeginInvoke(new Class.Share.CrossDelegate(delegate ()
                                     {
                                         lvwAllApp.Items.Add(item);
+                                        row = table.NewRow();
+                                        row["Alias"] = key;
+                                        row["FilePath"] = ss.Path;
+                                        table.Rows.Add(row);
                                     }));
                                 }
                                 catch (Exception e)
                                 {
                                     Debug.WriteLine(e.Message);
                                 }
-
-                                // The DataTable is filled from the worker thread while
-                                // txtFilter_TextChanged reads it on the UI thread. Filtering
-                                // before loading ends sees only the rows added so far.
-                                row = table.NewRow();
-                                row["Alias"] = key;
-                                row["FilePath"] = ss.Path;
-                                table.Rows.Add(row);
                             }
                             else
                             {
@@ -169,17 +168,16 @@ namespace MyQuickStart.Frm
                                     this.BeginInvoke(new Class.Share.CrossDelegate(delegate ()
                                     {
                                         lvwAllApp.Items.Add(item);
+                                        row = table.NewRow();
+                                        row["Alias"] = key;
+                                        row["FilePath"] = value;
+                                        table.Rows.Add(row);
                                     }));
                                 }
                                 catch (Exception e)
                                 {
                                     Debug.WriteLine(e.Message);
                                 }
-
-                                row = table.NewRow();
-                                row["Alias"] = key;
-                                row["FilePath"] = value;
-                                table.Rows.Add(row);
                             }
                         }
                     }

@@ -175,10 +175,9 @@ namespace MyQuickStart.Frm
         public void SetPenetrate()
         {
             uint oldWindowLong = GetWindowLong(Handle, GWL_EXSTYLE);
-            // The value overwrites the extended style instead of being OR'd with oldWindowLong, so
-            // afterwards only TRANSPARENT and LAYERED are set. TRANSPARENT lets mouse input pass
-            // through the window.
-            SetWindowLong(Handle, GWL_EXSTYLE, WS_EX_TRANSPARENT | WS_EX_LAYERED);
+            // TRANSPARENT and LAYERED are added to the extended style the window has. TRANSPARENT
+            // lets mouse input pass through the window.
+            SetWindowLong(Handle, GWL_EXSTYLE, oldWindowLong | WS_EX_TRANSPARENT | WS_EX_LAYERED);
         }
 
         /// <summary>
@@ -257,6 +256,12 @@ namespace MyQuickStart.Frm
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                FT.Dispose();
+                BP?.Dispose();
+                SecondStringBP?.Dispose();
+            }
         }
 
         private void InitializeComponent()

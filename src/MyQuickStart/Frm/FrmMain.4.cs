@@ -31,11 +31,12 @@ namespace MyQuickStart.Frm
                 if (path != string.Empty)
                 {
                     //判断是否包含=符号，如果有则截取=前面值为指定path
-                    if (path.Contains("="))
+                    if (path.Contains("=") && Share.AppHistory.ContainsKey(path.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries)[0]))
                     {
                         // History entries are shown in the combo box as "name=path" (see
                         // StorageHistory). Picking one yields the text before '=', so
                         // "foo=C:\Tools\foo.exe" becomes "foo" and is then looked up by name.
+                        // Other text with '=', such as an address with a query, is kept whole.
                         char[] separator = { '=' };
                         string[] paths = path.Split(separator, StringSplitOptions.RemoveEmptyEntries);
                         path = paths[0];
@@ -222,7 +223,7 @@ namespace MyQuickStart.Frm
                                 IShellLink shellLink = ComProcess.GetCoObject(str);
                                 string path1 = shellLink.GetShellLinkPath(str);
                                 Process.Start(path1);
-                                StorageHistory(path, comboBox);
+                                Invoke(new Share.CrossDelegate(() => StorageHistory(path, comboBox)));
                                 BoDeactivate = true;
                             }
                             catch (Exception)

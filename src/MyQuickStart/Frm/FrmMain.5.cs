@@ -745,9 +745,8 @@ namespace MyQuickStart.Frm
         /// </summary>
         public static void PowerOffEveryDayInitialize()
         {
-            // powerOffType is read only when today passes the selected day rule at startup. If the
-            // app starts on a skipped day, powerOffType keeps its earlier value, or stays unset,
-            // even when a later day qualifies.
+            // powerOffType is read whatever today is, so a panel started on a skipped day has it
+            // when a later day qualifies; the day rule is applied again when the time comes.
             PowerOffEveryDayStart =
               string.Equals(WIniFiles.ReadString("PowerOffEveryDay", "chkPowerOffEveryDaySwitchChk", ""), "True", StringComparison.OrdinalIgnoreCase);
             if (!PowerOffEveryDayStart)
@@ -763,6 +762,7 @@ namespace MyQuickStart.Frm
             radPowerOffEveryDayChk = WIniFiles.ReadString("PowerOffEveryDay", "radPowerOffEveryDayChk", "");
             radPowerOffWorkingDayChk = WIniFiles.ReadString("PowerOffEveryDay", "radPowerOffWorkingDayChk", "");
             radPowerOffWeekendChk = WIniFiles.ReadString("PowerOffEveryDay", "radPowerOffWeekendChk", "");
+            powerOffType = WIniFiles.ReadString("PowerOffEveryDay", "PowerOffType", "");
             if (string.Equals(radPowerOffEveryDayChk, "True", StringComparison.OrdinalIgnoreCase))
             {
                 powerOffType = WIniFiles.ReadString("PowerOffEveryDay", "PowerOffType", "");

@@ -236,9 +236,9 @@ namespace MyQuickStart.Frm
                 var fi = new FileInfo(fileName);
                 string name = fi.DirectoryName;
                 // The chosen picture is always copied to one fixed name, Background\backGround, so
-                // only the last picture chosen is kept; the copy fails if the Background folder
-                // does not exist.
+                // only the last picture chosen is kept; the Background folder is made if it is missing.
                 string path = Application.StartupPath + "\\Background\\backGround";
+                Directory.CreateDirectory(Application.StartupPath + "\\Background");
                 File.Delete(path);
                 File.Copy(openfile.FileName, path, true);
                 WIniFiles.WriteString("QuickStartSet", "OpenFileDialogLastPath", name);
@@ -270,7 +270,9 @@ namespace MyQuickStart.Frm
                 var bitQuikBgImg = new Bitmap(Bit2.Width - lvwQuickStart.Location.X * 2,
                     Bit2.Height - lvwQuickStart.Location.Y * 2);
                 test.Image_FillRect(Bit2, bitQuikBgImg, pictrueMode.FillMode.Center);
+                Image oldBackground = lvwQuickStart.BackgroundImage;
                 lvwQuickStart.BackgroundImage = bitQuikBgImg;
+                oldBackground?.Dispose();
                 // Samples the pixel at (250,430), so the form must be at least 251 wide and 431
                 // high or GetPixel throws.
                 btnPixelColor = Bit2.GetPixel(250, 430);

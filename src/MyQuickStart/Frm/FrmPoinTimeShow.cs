@@ -93,9 +93,9 @@ namespace MyQuickStart.Frm
 			// overlay still shows but stays silent.
 			if (now.Minute == 0)
 			{
-				// "HH" gives a two-digit hour such as "09", so the sound files are looked up as
-				// 09.mp3 or 09.wav, and TimeSection parses that string back to 9.
-				string str = now.ToString("HH");
+				// The plain hour, such as "9", so the sound files are looked up as 9.mp3 or 9.wav,
+				// and TimeSection parses that string back to 9.
+				string str = now.Hour.ToString();
 				//未开启固定时段不报时功能
 				if (MyQuickStart.Class.Share.WIniFiles.ReadString("TimePoint", "checkBoxTimeUnSound", "", 500)
 					!= "True")
@@ -352,8 +352,14 @@ namespace MyQuickStart.Frm
 		{
 			Thread.Sleep(15000);
 			// Close must run on the UI thread, so it is marshalled there with BeginInvoke instead
-			// of being called from this worker thread.
-			this.BeginInvoke(new CrossAppDomainDelegate(Close));
+			// of being called from this worker thread; a form the user has closed already is left.
+			try
+			{
+				this.BeginInvoke(new CrossAppDomainDelegate(Close));
+			}
+			catch (InvalidOperationException)
+			{
+			}
 		}
 		#endregion
 	}

@@ -99,12 +99,12 @@ namespace MyQuickStart.Frm
             try
             {
                 if (path == string.Empty) return;
-                if (path.Contains("="))
+                if (path.Contains("=") && Share.AppHistory.ContainsKey(path.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries)[0]))
                 {
-                    // History entries are shown as "name=target", so only the part before the
-                    // first '=' is used as the lookup key. For example,
+                    // History entries are shown as "name=target", so for one of them only the part
+                    // before the first '=' is used as the lookup key. For example,
                     // "notepad=C:\Tools\notepad.exe" becomes "notepad". Empty pieces are dropped,
-                    // so "=abc" yields "abc".
+                    // so "=abc" yields "abc". Other text, such as an address with a query, is kept whole.
                     var split = path.Split(new[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
                     path = split[0];
                 }
@@ -514,13 +514,15 @@ namespace MyQuickStart.Frm
 
         private void btnBrowser_Click(object sender, EventArgs e)
         {
-            var dlg = new OpenFileDialog();
-            dlg.RestoreDirectory = true;
-            dlg.Title = "浏览";
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (var dlg = new OpenFileDialog())
             {
-                cboSuperrun.Text = dlg.FileName;
-                btnSuperrun.Focus();
+                dlg.RestoreDirectory = true;
+                dlg.Title = "浏览";
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    cboSuperrun.Text = dlg.FileName;
+                    btnSuperrun.Focus();
+                }
             }
 
         }

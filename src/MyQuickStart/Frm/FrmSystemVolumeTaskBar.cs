@@ -242,11 +242,11 @@ namespace MyQuickStart.Frm
 
         public void SetPenetrate()
         {
-            // The previous style is read but not combined: the extended style is overwritten with
-            // only WS_EX_LAYERED | WS_EX_TRANSPARENT, which makes mouse input pass through.
+            // WS_EX_LAYERED | WS_EX_TRANSPARENT are added to the extended style the window has;
+            // TRANSPARENT makes mouse input pass through.
             uint p = GetWindowLong(this.Handle, GWL_EXSTYLE);
             //设置窗体为透明 
-            SetWindowLong(this.Handle, GWL_EXSTYLE, 0x80000 | 0x20);
+            SetWindowLong(this.Handle, GWL_EXSTYLE, p | 0x80000 | 0x20);
             // Alpha 100 of 255 is applied to the layered window; the Opacity set afterwards by the
             // caller also uses layered alpha.
             SetLayeredWindowAttributes(this.Handle, 0, 100, LWA_ALPHA);
@@ -401,14 +401,12 @@ namespace MyQuickStart.Frm
 
                 Width = _Height;
                 VolumeBar.Width = Width;
-                // Height is still the old value here and is only set further down, so the bar's
-                // height can lag one call behind the form's.
-                VolumeBar.Height = Height;
                 VolumeBar.Orientation = ColorBar.ColorBar.enumOrientation.Vertical;
                 VolumeBar.Location = new Point(0, 0);
                 // length from bounds is the full height of the display
                 var bounds = Screen.PrimaryScreen.Bounds;
                 Height = bounds.Height + 2;
+                VolumeBar.Height = Height;
 
                 if (tskbrPos == TaskBarPosition.Right)
                 {
