@@ -114,7 +114,7 @@ namespace MyQuickStart.Tests
             string program = Host.CopyProgram("[TimePoint]", "TimePoint=True", "checkBoxTimeHumanSound=True");
             Directory.CreateDirectory(Path.Combine(program, "Background", "TimeBar"));
             File.WriteAllText(Path.Combine(program, "Background", "TimeBar", "9.mp3"), "");
-            Host.RunDisplay("FAKETIME_DONT_FAKE_MONOTONIC=1 faketime -f \"@2026-12-13 08:59:40\" mono MyQuickStart.exe & app=$!; sleep 30; kill $app", program);
+            Host.RunDisplay("FAKETIME_DONT_FAKE_MONOTONIC=1 faketime -f \"@2026-12-13 08:59:40\" mono MyQuickStart.exe & app=$!; sleep 30; kill $(ps -o pid= --ppid $app) $app", program);
             Assert.Contains("\\Background\\TimeBar\\9.mp3\"", Host.HostLog());
             Directory.Delete(program, true);
         }
